@@ -413,7 +413,7 @@ public partial class HUDScript_SS : HUDParentScript
 
 
 
-	public void LogFlurryEvent(int eventType, int intParam, float floatParam)
+	public void LogFlurryEvent(int eventType, int intParam, float floatParam = 0)
 	{
 		if(!BaseObjectScript.theHudScript.IsFlurryActive())
 		{
