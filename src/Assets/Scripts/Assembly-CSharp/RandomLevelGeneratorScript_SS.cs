@@ -736,14 +736,17 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 					if(spiketrapA.transform.position.x < thePlayerScript.transform.position.x - 15){
 						objSpawnPos = new Vector3(objSpawnPos.x + UnityEngine.Random.Range(2f, 5f), objSpawnPos.y, objSpawnPos.z);
 						spiketrapA.transform.position = objSpawnPos;
+						spiketrapA.SendMessage("ResetObject");
 					} else if(spiketrapB.transform.position.x < thePlayerScript.transform.position.x - 15){
 						objSpawnPos = new Vector3(objSpawnPos.x + UnityEngine.Random.Range(2f, 5f), objSpawnPos.y, objSpawnPos.z);
 						spiketrapB.transform.position = objSpawnPos;
+						spiketrapB.SendMessage("ResetObject");
 					}
 				} else {
 					if(spiketrapB.transform.position.x < thePlayerScript.transform.position.x - 15){
 						objSpawnPos = new Vector3(objSpawnPos.x + UnityEngine.Random.Range(2f, 5f), objSpawnPos.y, objSpawnPos.z);
 						spiketrapB.transform.position = objSpawnPos;
+						spiketrapB.SendMessage("ResetObject");
 					}
 				}				
 				useSpiketrapA = !useSpiketrapA;
