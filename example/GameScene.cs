@@ -145,8 +145,9 @@ public static class GameScene
 		playerScript.deathTerrainFX = EffectPrefab("death_terrain_fx", Far);
 		playerScript.jumpAudioClip = Clip("jump");
 
-		// Sam, the boss, with the clips whose events throw his bomb and fire his grenade launcher
-		var sam = Box("Sam", V(20, 1, 0), V(1, 2, 1), "Sam");
+		// Sam, the boss, with the clips whose events throw his bomb and fire his grenade launcher; wide enough that the
+		// player's touch reaches him where he is held, 1.25 ahead, once the player has caught up
+		var sam = Box("Sam", V(20, 1, 0), V(1.4f, 2, 1), "Sam");
 		sam.AddComponent<Rigidbody>();
 		WithAnim(sam, 0.8f, WrapMode.Loop, "sam_run_right", "sam_run_right_damaged", "sam_run_left", "sam_run_left_damaged");
 		WithAnim(sam, 0.6f, "sam_jump");
