@@ -155,7 +155,10 @@ namespace UnityEngine
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public bool detectCollisions = true;
+		// Turning detection off drops the body's contacts, even when it is turned on again before the next step.
+		public bool detectCollisions { get { return detect; } set { detect = value; if (!value) contactsDropped = true; } }
+		bool detect = true;
+		internal bool contactsDropped;
 		public bool freezeRotation;
 		public float mass = 1f;
 		public float drag;

@@ -72,6 +72,11 @@ namespace UnityEngine
 				rb.transform.position += v * dt;
 			}
 
+			// Contacts of a body whose detection was turned off since the last step are gone: touching again is a new contact.
+			foreach (long key in new List<long>(contacts.Keys))
+				if (Dropped(contacts[key].a) || Dropped(contacts[key].b)) contacts.Remove(key);
+			foreach (Rigidbody rb in rbs) rb.contactsDropped = false;
+
 			var bodies = new List<Body>();
 			foreach (Collider c in cols)
 			{
@@ -136,6 +141,12 @@ namespace UnityEngine
 				Notify(e.Key, e.Value.a, e.Value.b, e.Value.trigger);
 				Notify(e.Key, e.Value.b, e.Value.a, e.Value.trigger);
 			}
+		}
+
+		static bool Dropped(Collider c)
+		{
+			Rigidbody rb = c.attachedRigidbody;
+			return rb != null && rb.contactsDropped;
 		}
 
 		static void Refresh(Body b)
