@@ -14,6 +14,8 @@ public static class GameScene
 	public static void Build()
 	{
 		Engine.Reset();
+		// the project's gravity: strong enough that a held jump goes higher and further than a tap ("Hold to jump further")
+		Physics.gravity = V(0, -50, 0);
 
 		// game state, sounds and music
 		var music = Obj("music", V(0, 0, 0));
