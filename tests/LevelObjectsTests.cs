@@ -62,6 +62,12 @@ public class LevelObjectsTests
 		game.Do("wait 0.3");
 	}
 
+	// Half a second of running on, jumping what is in the way.
+	static void RunOn(Game game)
+	{
+		game.Do("hold z", "wait 0.5", "release z");
+	}
+
 	static void KickIntoSam(Game game, MissileScript_SS missile)
 	{
 		missile.SetNextMissileType(1);
@@ -103,7 +109,7 @@ public class LevelObjectsTests
 			game.Do("wait 0.3");
 			Assert.True(spikes.GetIsBroken());
 			for (float x = spikes.transform.position.x; spikes.transform.position.x == x && P.GetHealth() > 0; )
-				game.Do("wait 0.5");
+				RunOn(game);
 			Assert.True(Dx(spikes) > 0 && !spikes.GetIsBroken());
 		}
 	}
@@ -218,7 +224,7 @@ public class LevelObjectsTests
 			KickIntoSam(game, missile);
 			Assert.True(Sam.GetHealth() == 0 && BaseObjectScript.theRandomGeneratorScript.GetIsCastleLoaded());
 			for (int i = 0; i < 40 && !P.IsCastleHit(); i++)
-				game.Do("wait 0.5");
+				RunOn(game);
 			Assert.True(P.IsHappyEndingSlowMoActive() && Time.timeScale < 1);
 			Assert.Matches("Label \"(You Totally Just|Sam Deserved|Totally / Radical|You Actually|Sam Go)", game.Do("screen"));
 			Assert.Contains("Level Complete", game.Do("wait 10", "screen"));
