@@ -1,11 +1,10 @@
 // Stand-in for Unity 3's UnityEngine: Animation and AnimationState. Nothing moves: a clip is a named state with a length
 // and, optionally, animation events that call a method by name on the GameObject when the playing clip passes their time.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2 }
 
 	public class AnimationState
 	{
@@ -20,14 +19,6 @@ namespace UnityEngine
 		internal readonly List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 		internal bool fresh;
 
-		public float normalizedTime
-		{
-			get { return length > 0 ? time / length : 0; }
-			set { time = value * length; }
-		}
-
-		public static implicit operator bool(AnimationState s) { return s != null; }
-
 		internal AnimationState Copy()
 		{
 			var s = new AnimationState { name = name, speed = speed, layer = layer, weight = weight, time = time,
@@ -37,11 +28,9 @@ namespace UnityEngine
 		}
 	}
 
-	public class Animation : Behaviour, IEnumerable
+	public class Animation : Behaviour
 	{
 		List<AnimationState> states = new List<AnimationState>();
-		// Used by states whose wrapMode is Default; Default here means Once.
-		public WrapMode wrapMode = WrapMode.Default;
 
 		internal override void OnCloned()
 		{
@@ -51,7 +40,6 @@ namespace UnityEngine
 		}
 
 		// Added by the host, as the clips would be: a state of that length (the first one added is the default clip).
-		public void AddClip(string clipName, float length) { AddClip(clipName, length, WrapMode.Default); }
 		public void AddClip(string clipName, float length, WrapMode mode)
 		{
 			AnimationState s = this[clipName];
@@ -74,10 +62,7 @@ namespace UnityEngine
 				return null;
 			}
 		}
-		public int GetClipCount() { return states.Count; }
-		public IEnumerator GetEnumerator() { return states.ToArray().GetEnumerator(); }
 
-		public bool isPlaying { get { return states.Exists(s => s.enabled); } }
 		public bool IsPlaying(string clipName)
 		{
 			AnimationState s = this[clipName];
@@ -100,7 +85,6 @@ namespace UnityEngine
 		public void CrossFade(string clipName, float fadeLength) { Play(clipName); }
 		// Plays the clip without stopping the others; a target weight of 0 fades it out (stops it).
 		public void Blend(string clipName) { Blend(clipName, 1f, 0.3f); }
-		public void Blend(string clipName, float targetWeight) { Blend(clipName, targetWeight, 0.3f); }
 		public void Blend(string clipName, float targetWeight, float fadeLength)
 		{
 			AnimationState s = this[clipName];
@@ -113,17 +97,6 @@ namespace UnityEngine
 		{
 			foreach (AnimationState s in states) { s.enabled = false; s.time = 0; }
 		}
-		public void Stop(string clipName)
-		{
-			AnimationState s = this[clipName];
-			if (s != null) { s.enabled = false; s.time = 0; }
-		}
-		public void Rewind() { foreach (AnimationState s in states) s.time = 0; }
-		public void Rewind(string clipName)
-		{
-			AnimationState s = this[clipName];
-			if (s != null) s.time = 0;
-		}
 
 		static void Start(AnimationState s)
 		{
@@ -133,14 +106,8 @@ namespace UnityEngine
 			s.fresh = true;
 		}
 
-		WrapMode ModeOf(AnimationState s)
-		{
-			WrapMode m = s.wrapMode != WrapMode.Default ? s.wrapMode : wrapMode;
-			return m == WrapMode.Default ? WrapMode.Once : m;
-		}
-
-		// One frame: every playing clip advances by dt * speed; Once clips stop at their end, Loop (and PingPong) clips
-		// wrap, ClampForever clips hold at the end. Events passed on the way are sent after all clips have advanced.
+		// One frame: every playing clip advances by dt * speed; Loop clips wrap, the others (Once; Default means Once)
+		// stop at their end. Events passed on the way are sent after all clips have advanced.
 		internal void Advance(float dt)
 		{
 			var fired = new List<string>();
@@ -148,11 +115,10 @@ namespace UnityEngine
 			{
 				if (!s.enabled) continue;
 				float step = dt * s.speed;
-				WrapMode mode = ModeOf(s);
 				float from = s.time, to = from + step;
 				bool incl = s.fresh;
 				s.fresh = false;
-				if (mode == WrapMode.Loop || mode == WrapMode.PingPong)
+				if (s.wrapMode == WrapMode.Loop)
 				{
 					if (s.length <= 0) { Collect(s, 0, 0, true, fired); s.time = 0; continue; }
 					int guard = 0;
@@ -171,7 +137,7 @@ namespace UnityEngine
 					to = Mathf.Clamp(to, 0, s.length);
 					Collect(s, from, to, incl, fired);
 					s.time = to;
-					if (ended && mode == WrapMode.Once) { s.enabled = false; s.time = 0; }
+					if (ended) { s.enabled = false; s.time = 0; }
 				}
 			}
 			foreach (string fn in fired)

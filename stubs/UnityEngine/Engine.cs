@@ -29,7 +29,7 @@ namespace UnityEngine
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static int frameCount;
 
-		internal class PendingInvoke { public MonoBehaviour owner; public string method; public double due; public float repeat; }
+		internal class PendingInvoke { public MonoBehaviour owner; public string method; public double due; }
 
 		// Empties the scene and all engine state (PlayerPrefs, Log and ThrowExceptions are kept).
 		public static void Reset()
@@ -63,10 +63,6 @@ namespace UnityEngine
 		public static void SetKey(KeyCode key, bool down) { Input.SetKey(key, down); }
 		// A left click at GUI coordinates (top-left origin) during the next frame; released the frame after.
 		public static void Click(float x, float y) { Input.Click(x, y); }
-		// A touch seen during the next frame only.
-		public static void AddTouch(Touch t) { Input.AddTouch(t); }
-
-		public static int FrameCount { get { return frameCount; } }
 
 		// One frame: Awake, Start, Update, due Invokes, coroutines, animations, physics, OnGUI, then the Destroys.
 		public static void Frame()
@@ -162,9 +158,9 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines) if (co.owner.destroyed) co.done = true;
 		}
 
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
+		internal static void AddInvoke(MonoBehaviour owner, string method, float delay)
 		{
-			invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.exactTime + delay, repeat = repeat });
+			invokes.Add(new PendingInvoke { owner = owner, method = method, due = Time.exactTime + delay });
 		}
 
 		// Due calls (scaled time), oldest due first. An invoke waits while its object is inactive.
@@ -177,16 +173,16 @@ namespace UnityEngine
 				if (!invokes.Contains(i)) continue;
 				if (i.owner.destroyed) { invokes.Remove(i); continue; }
 				if (!i.owner.gameObject.activeInHierarchy) continue;
-				if (i.repeat > 0) i.due += i.repeat; else invokes.Remove(i);
+				invokes.Remove(i);
 				MethodInfo m = Messages.Find(i.owner.GetType(), i.method);
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.owner.GetType().Name + "." + i.method + " couldn't be called.");
 				else Messages.Deliver(i.owner, m, null);
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string name)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { owner = owner, methodName = name, lastStepFrame = frameCount };
+			var co = new Coroutine { owner = owner, lastStepFrame = frameCount };
 			co.stack.Push(routine);
 			coroutines.Add(co);
 			Resume(co);
@@ -242,28 +238,22 @@ namespace UnityEngine
 
 	public static class Time
 	{
-		static double scaledTime, realTime;
+		static double scaledTime;
 		static float scale = 1f;
 
 		public static float deltaTime { get; private set; }
-		public static float fixedDeltaTime { get { return Engine.Step; } }
 		public static float timeScale { get { return scale; } set { scale = value < 0 ? 0 : value; } }
 		// Scaled time at the start of this frame.
-		public static float time { get { return (float)scaledTime; } }
-		// Real (unscaled) time: frames run so far times 1/30 s.
-		public static float realtimeSinceStartup { get { return (float)realTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 		internal static double exactTime { get { return scaledTime; } }
 
 		internal static void BeginFrame()
 		{
 			deltaTime = Engine.Step * scale;
 			scaledTime += deltaTime;
-			realTime += Engine.Step;
 		}
 		internal static void Reset()
 		{
-			scaledTime = realTime = 0;
+			scaledTime = 0;
 			scale = 1f;
 			deltaTime = 0;
 		}
@@ -279,8 +269,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Engine.Log(Text(message)); }
 		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Engine.Log("Warning: " + Text(message)); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.Log("Error: " + Text(message)); }
 		public static void LogError(object message, Object context) { LogError(message); }
 		static string Text(object message) { return message == null ? "Null" : message.ToString(); }
@@ -288,12 +276,10 @@ namespace UnityEngine
 
 	public static class Application
 	{
-		public static bool isPlaying { get { return true; } }
 		public static void OpenURL(string url) { Engine.Log("OpenURL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
 		// Extra scenes are not loaded here (the host builds the whole scene): the operation is done at once.
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAdditiveAsync(int index) { return new AsyncOperation(); }
 	}
 
 	// Ints, floats and strings in a plain text file ("i|f|s <tab> key <tab> value", escaped), written on each change.
@@ -303,11 +289,7 @@ namespace UnityEngine
 		static Dictionary<string, object> values;
 
 		// Setting the path reloads the values from that file (a missing file means no values).
-		public static string path
-		{
-			get { return filePath; }
-			set { filePath = value; values = null; }
-		}
+		public static string path { set { filePath = value; values = null; } }
 
 		static Dictionary<string, object> Values
 		{
@@ -318,20 +300,13 @@ namespace UnityEngine
 			}
 		}
 
-		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+		public static int GetInt(string key) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : 0; }
+		public static float GetFloat(string key) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : 0f; }
 		public static void SetInt(string key, int value) { Values[key] = value; Save(); }
 		public static void SetFloat(string key, float value) { Values[key] = value; Save(); }
-		public static void SetString(string key, string value) { Values[key] = value ?? ""; Save(); }
-		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { if (Values.Remove(key)) Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
-		public static void Save()
+		static void Save()
 		{
 			var sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in Values)

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleCenter, LowerLeft }
 
 	// Not part of Unity: one drawn element. kind: "Label", "Button", "Box", "DrawTexture" (or "Slider"); text: the text,
 	// or the texture's name for DrawTexture and texture buttons; rect: in screen (GUI) coordinates, group offsets applied.
@@ -12,54 +12,24 @@ namespace UnityEngine
 		public string kind;
 		public string text;
 		public Rect rect;
-		public override string ToString() { return kind + " \"" + text + "\" " + rect; }
 	}
 
 	public class GUIContent
 	{
-		public string text = "";
-		public Texture image;
-		public string tooltip = "";
+		public string text;
 
-		public GUIContent() { }
 		public GUIContent(string text) { this.text = text ?? ""; }
-		public GUIContent(Texture image) { this.image = image; }
-		public GUIContent(string text, Texture image) { this.text = text ?? ""; this.image = image; }
-	}
-
-	public class GUIStyleState
-	{
-		public Color textColor = Color.black;
-		public Texture2D background;
 	}
 
 	public class GUIStyle
 	{
-		public string name = "";
 		public int fontSize = 16;
 		public TextAnchor alignment = TextAnchor.UpperLeft;
-		public bool wordWrap;
-		public GUIStyleState normal = new GUIStyleState();
 
-		public GUIStyle() { }
-		public GUIStyle(GUIStyle other)
-		{
-			name = other.name;
-			fontSize = other.fontSize;
-			alignment = other.alignment;
-			wordWrap = other.wordWrap;
-			normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
-		}
-
-		public static GUIStyle none { get { return new GUIStyle(); } }
-
-		// No fonts here: a character is fontSize * 0.6 wide and a line fontSize * 1.2 high. An image-only content
-		// measures as the image.
+		// No fonts here: a character is fontSize * 0.6 wide and a line fontSize * 1.2 high.
 		public Vector2 CalcSize(GUIContent content)
 		{
-			if (content == null) return Vector2.zero;
-			if (string.IsNullOrEmpty(content.text) && content.image != null)
-				return new Vector2(content.image.width, content.image.height);
+			if (content == null) return new Vector2(0, 0);
 			string[] lines = (content.text ?? "").Split('\n');
 			int longest = 0;
 			foreach (string l in lines) if (l.Length > longest) longest = l.Length;
@@ -71,9 +41,6 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white;
 		public static Color contentColor = Color.white;
-		public static Color backgroundColor = Color.white;
-		public static bool enabled = true;
-		public static int depth;
 
 		static List<GuiItem> record = new List<GuiItem>();
 		static readonly Stack<Vector2> groups = new Stack<Vector2>();
@@ -84,10 +51,9 @@ namespace UnityEngine
 		{
 			record = new List<GuiItem>();
 			groups.Clear();
-			offset = Vector2.zero;
+			offset = new Vector2(0, 0);
 			clickUsed = false;
-			color = contentColor = backgroundColor = Color.white;
-			enabled = true;
+			color = contentColor = Color.white;
 		}
 		internal static List<GuiItem> EndPass() { return record; }
 		internal static void Reset() { BeginPass(); }
@@ -103,32 +69,17 @@ namespace UnityEngine
 
 		public static void Label(Rect position, string text) { Add("Label", text, position); }
 		public static void Label(Rect position, string text, GUIStyle style) { Add("Label", text, position); }
-		public static void Label(Rect position, Texture image) { Add("Label", NameOf(image), position); }
-		public static void Label(Rect position, GUIContent content) { Label(position, content, null); }
-		public static void Label(Rect position, GUIContent content, GUIStyle style)
-		{
-			Add("Label", string.IsNullOrEmpty(content.text) ? NameOf(content.image) : content.text, position);
-		}
 
 		public static void Box(Rect position, string text) { Add("Box", text, position); }
-		public static void Box(Rect position, string text, GUIStyle style) { Add("Box", text, position); }
-		public static void Box(Rect position, Texture image) { Add("Box", NameOf(image), position); }
 
 		public static void DrawTexture(Rect position, Texture image) { Add("DrawTexture", NameOf(image), position); }
 
 		// True in the frame of a host click inside the button (only the first button drawn under the click takes it).
-		public static bool Button(Rect position, string text) { return Pressed(Add("Button", text, position)); }
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(Add("Button", text, position)); }
-		public static bool Button(Rect position, Texture image) { return Pressed(Add("Button", NameOf(image), position)); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pressed(Add("Button", NameOf(image), position)); }
-		public static bool Button(Rect position, GUIContent content) { return Button(position, content, null); }
-		public static bool Button(Rect position, GUIContent content, GUIStyle style)
-		{
-			return Pressed(Add("Button", string.IsNullOrEmpty(content.text) ? NameOf(content.image) : content.text, position));
-		}
 		static bool Pressed(Rect screenRect)
 		{
-			if (!enabled || clickUsed || !Input.clickThisFrame || !screenRect.Contains(Input.guiClick)) return false;
+			if (clickUsed || !Input.clickThisFrame || !screenRect.Contains(Input.guiClick)) return false;
 			clickUsed = true;
 			return true;
 		}
@@ -139,13 +90,8 @@ namespace UnityEngine
 			Add("Slider", value.ToString(System.Globalization.CultureInfo.InvariantCulture), position);
 			return value;
 		}
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
-		{
-			return HorizontalSlider(position, value, leftValue, rightValue);
-		}
 
 		public static void BeginGroup(Rect position) { groups.Push(offset); offset = new Vector2(offset.x + position.x, offset.y + position.y); }
-		public static void BeginGroup(Rect position, GUIStyle style) { BeginGroup(position); }
 		public static void EndGroup() { if (groups.Count > 0) offset = groups.Pop(); }
 	}
 }

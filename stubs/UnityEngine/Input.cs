@@ -1,4 +1,4 @@
-// Stand-in for Unity 3's UnityEngine: Input (keys, virtual buttons, mouse, touches) as the host delivers it, KeyCode, Touch.
+// Stand-in for Unity 3's UnityEngine: Input (keys, virtual buttons, mouse) as the host delivers it, KeyCode, Touch.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -18,11 +18,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId;
 		public Vector2 position;
-		public Vector2 deltaPosition;
-		public float deltaTime;
-		public int tapCount;
 		public TouchPhase phase;
 	}
 
@@ -38,8 +34,6 @@ namespace UnityEngine
 		static Vector3 mouse;
 		static bool clickPending;
 		static Vector2 clickAt;
-		static readonly List<Touch> pendingTouches = new List<Touch>();
-		static Touch[] frameTouches = new Touch[0];
 		// The GUI point (top-left origin) of this frame's click, if any.
 		internal static bool clickThisFrame;
 		internal static Vector2 guiClick;
@@ -56,7 +50,6 @@ namespace UnityEngine
 			else hostHeld.Remove(key);
 		}
 		internal static void Click(float x, float y) { clickPending = true; clickAt = new Vector2(x, y); }
-		internal static void AddTouch(Touch t) { pendingTouches.Add(t); }
 
 		internal static void BeginFrame()
 		{
@@ -71,8 +64,6 @@ namespace UnityEngine
 				mouse = new Vector3(clickAt.x, Screen.height - clickAt.y, 0);
 				clickPending = false;
 			}
-			frameTouches = pendingTouches.ToArray();
-			pendingTouches.Clear();
 		}
 		internal static void EndFrame() { before = now; }
 
@@ -84,8 +75,6 @@ namespace UnityEngine
 			before = new HashSet<KeyCode>();
 			mouse = Vector3.zero;
 			clickPending = clickThisFrame = false;
-			pendingTouches.Clear();
-			frameTouches = new Touch[0];
 		}
 
 		public static bool GetKey(KeyCode key) { return now.Contains(key); }
@@ -107,16 +96,10 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
-
 		public static bool anyKey { get { return now.Count > 0; } }
-		public static bool anyKeyDown { get { foreach (KeyCode k in now) if (!before.Contains(k)) return true; return false; } }
 		// Screen coordinates (bottom-left origin) of the last click.
 		public static Vector3 mousePosition { get { return mouse; } }
-		public static Touch[] touches { get { return (Touch[])frameTouches.Clone(); } }
-		public static int touchCount { get { return frameTouches.Length; } }
-		public static Touch GetTouch(int index) { return frameTouches[index]; }
+		// The host delivers no touches.
+		public static Touch[] touches { get { return new Touch[0]; } }
 	}
 }

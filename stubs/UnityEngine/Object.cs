@@ -16,7 +16,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return objName; } set { objName = value; } }
-		public int GetInstanceID() { return id; }
 		internal static int NewId() { return nextId++; }
 
 		// A destroyed object (or a null reference) counts as false and compares equal to null, as in Unity.
@@ -31,7 +30,6 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public override bool Equals(object o) { return o is Object && this == (Object)o; }
 		public override int GetHashCode() { return id; }
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original)
 		{
@@ -48,20 +46,12 @@ namespace UnityEngine
 			copy.name = original.name + "(Clone)";
 			return copy;
 		}
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			Object copy = Instantiate(original);
-			Transform t = copy is GameObject ? ((GameObject)copy).transform : (copy is Component ? ((Component)copy).transform : null);
-			if (t != null) { t.position = position; t.rotation = rotation; }
-			return copy;
-		}
 
 		// Removed at the end of the current frame (see Engine.Frame).
 		public static void Destroy(Object obj)
 		{
 			if (!IsNull(obj)) Engine.toDestroy.Add(obj);
 		}
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
 
 		public static Object FindObjectOfType(Type type)
 		{
@@ -87,12 +77,10 @@ namespace UnityEngine
 		string objName;
 
 		public string tag = "Untagged";
-		public int layer;
 		// Not part of Unity: a prefab (like a Unity asset) is not in the scene - nothing finds it, it gets no messages and
 		// no physics - but Instantiate makes ordinary scene objects from it. Its children count as prefab parts too.
 		public bool isPrefab;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			objName = name;
@@ -112,7 +100,6 @@ namespace UnityEngine
 			get { return selfActive; }
 			set { selfActive = value; }
 		}
-		public bool activeSelf { get { return selfActive; } }
 		public bool activeInHierarchy
 		{
 			get
@@ -123,22 +110,10 @@ namespace UnityEngine
 				return true;
 			}
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			selfActive = state;
-			foreach (Transform c in trans.children.ToArray()) c.gameObject.SetActiveRecursively(state);
-		}
 
 		public T AddComponent<T>() where T : Component
 		{
 			T c = Activator.CreateInstance<T>();
-			c.go = this;
-			components.Add(c);
-			return c;
-		}
-		public Component AddComponent(Type type)
-		{
-			Component c = (Component)Activator.CreateInstance(type);
 			c.go = this;
 			components.Add(c);
 			return c;
@@ -148,17 +123,6 @@ namespace UnityEngine
 		{
 			foreach (Component c in components) if (c is T && !c.destroyed) return (T)c;
 			return null;
-		}
-		public Component GetComponent(Type type)
-		{
-			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
-			return null;
-		}
-		public T[] GetComponents<T>() where T : Component
-		{
-			var list = new List<T>();
-			foreach (Component c in components) if (c is T && !c.destroyed) list.Add((T)c);
-			return list.ToArray();
 		}
 		// Self first, then the children (depth first); only objects active in the scene.
 		public T GetComponentInChildren<T>() where T : Component
@@ -179,16 +143,12 @@ namespace UnityEngine
 			foreach (Transform child in go.trans.children) CollectInChildren(child.go, list);
 		}
 
-		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public ConstantForce constantForce { get { return GetComponent<ConstantForce>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		// Messages reach every MonoBehaviour of the object, enabled or not, active or not (the game resets and reactivates
 		// inactive objects this way).
@@ -200,13 +160,9 @@ namespace UnityEngine
 			if (!Messages.Send(this, methodName, value, false) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
+		public void BroadcastMessage(string methodName, object value)
 		{
-			if (!Broadcast(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+			if (!Broadcast(this, methodName, value)) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 		static bool Broadcast(GameObject go, string methodName, object value)
 		{
@@ -222,7 +178,6 @@ namespace UnityEngine
 				if (go.objName == name && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			foreach (GameObject go in Engine.objects)
@@ -245,8 +200,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go == null ? null : go.transform; } }
 		public override string name { get { return go == null ? "" : go.name; } set { if (go != null) go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
-		public bool CompareTag(string t) { return go.tag == t; }
+		public string tag { get { return go.tag; } }
 
 		public Rigidbody rigidbody { get { return go.GetComponent<Rigidbody>(); } }
 		public Renderer renderer { get { return go.GetComponent<Renderer>(); } }
@@ -255,22 +209,11 @@ namespace UnityEngine
 		public AudioSource audio { get { return go.GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return go.GetComponent<ParticleEmitter>(); } }
 		public ConstantForce constantForce { get { return go.GetComponent<ConstantForce>(); } }
-		public Camera camera { get { return go.GetComponent<Camera>(); } }
 
 		public T GetComponent<T>() where T : Component { return go.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return go.GetComponent(type); }
-		public T[] GetComponents<T>() where T : Component { return go.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() where T : Component { return go.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : Component { return go.GetComponentsInChildren<T>(); }
 
-		public void SendMessage(string methodName) { go.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { go.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { go.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { go.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object value) { go.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { go.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { go.BroadcastMessage(methodName, value, options); }
 
 		// Called on the copy made by Instantiate, before references are remapped: deep-copy private engine state here.
 		internal virtual void OnCloned() { }
@@ -279,12 +222,12 @@ namespace UnityEngine
 	// Positions: world = parent's world position + localPosition (the parent's rotation and scale are ignored).
 	// Rotation is kept per transform as set (no hierarchy). localScale is the object's own scale; colliders use it
 	// (parents' scales are not multiplied in).
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 		public Vector3 localPosition;
-		public Vector3 localScale = Vector3.one;
+		public Vector3 localScale = new Vector3(1, 1, 1);
 		public Quaternion rotation = Quaternion.identity;
 
 		public Vector3 position
@@ -292,8 +235,6 @@ namespace UnityEngine
 			get { return parentT == null ? localPosition : parentT.position + localPosition; }
 			set { localPosition = parentT == null ? value : value - parentT.position; }
 		}
-		public Quaternion localRotation { get { return rotation; } set { rotation = value; } }
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
 		// Setting the parent keeps the world position, as in Unity.
 		public Transform parent
@@ -308,18 +249,6 @@ namespace UnityEngine
 				position = world;
 			}
 		}
-		public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-		public Transform Find(string childName)
-		{
-			foreach (Transform c in children) if (c.gameObject.name == childName) return c;
-			return null;
-		}
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-		public void Translate(Vector3 delta) { localPosition += delta; }
-		public void Translate(float x, float y, float z) { localPosition += new Vector3(x, y, z); }
 	}
 
 	public class Behaviour : Component
@@ -327,25 +256,18 @@ namespace UnityEngine
 		public bool enabled = true;
 	}
 
-	public class YieldInstruction { }
-
-	public class WaitForSeconds : YieldInstruction
+	public class WaitForSeconds
 	{
 		internal float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
 	// Scenes are not loaded here: every AsyncOperation is done at once.
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
-	}
+	public class AsyncOperation { }
 
-	public class Coroutine : YieldInstruction
+	public class Coroutine
 	{
 		internal MonoBehaviour owner;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal double waitUntil = double.NegativeInfinity;
 		internal Coroutine waitFor;
@@ -357,37 +279,21 @@ namespace UnityEngine
 	{
 		internal bool awoken, started;
 
-		public bool useGUILayout = true;
-
 		internal override void OnCloned() { awoken = false; started = false; }
 
-		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time); }
 		public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(i => i.owner == this && i.method == methodName); }
 
 		// The coroutine runs at once up to its first yield, then in the frame loop's coroutine pass.
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName)
 		{
 			MethodInfo m = Messages.Find(GetType(), methodName);
 			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			IEnumerator routine = Messages.Call(this, m, value) as IEnumerator;
+			IEnumerator routine = Messages.Call(this, m, null) as IEnumerator;
 			if (routine == null) return null;
-			return Engine.StartCoroutine(this, routine, methodName);
+			return Engine.StartCoroutine(this, routine);
 		}
-		public void StopCoroutine(string methodName)
-		{
-			foreach (Coroutine c in Engine.coroutines) if (c.owner == this && c.methodName == methodName) c.done = true;
-		}
-		public void StopAllCoroutines()
-		{
-			foreach (Coroutine c in Engine.coroutines) if (c.owner == this) c.done = true;
-		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	// Finds and calls message methods by name: on the component's type, then its bases, any visibility.
@@ -457,7 +363,7 @@ namespace UnityEngine
 		internal static void Deliver(MonoBehaviour mb, MethodInfo m, object value)
 		{
 			IEnumerator routine = Call(mb, m, value) as IEnumerator;
-			if (routine != null) Engine.StartCoroutine(mb, routine, m.Name);
+			if (routine != null) Engine.StartCoroutine(mb, routine);
 		}
 	}
 
@@ -486,7 +392,6 @@ namespace UnityEngine
 		{
 			var dst = new GameObject(src.name);
 			dst.tag = src.tag;
-			dst.layer = src.layer;
 			dst.active = src.active;
 			map[src] = dst;
 			map[src.transform] = dst.transform;

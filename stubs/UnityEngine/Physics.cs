@@ -59,15 +59,11 @@ namespace UnityEngine
 
 			foreach (Rigidbody rb in rbs)
 			{
-				if (rb.isKinematic) { rb.pendingForce = Vector3.zero; continue; }
+				if (rb.isKinematic) continue;
 				Vector3 v = rb.velocity;
 				if (rb.useGravity) v += gravity * dt;
 				ConstantForce cf = rb.GetComponent<ConstantForce>();
-				float mass = rb.mass > 0 ? rb.mass : 1f;
-				if (cf != null && cf.enabled) v += (cf.force + cf.relativeForce) / mass * dt;
-				v += rb.pendingForce / mass * dt;
-				rb.pendingForce = Vector3.zero;
-				if (rb.drag > 0) v *= Mathf.Max(0, 1 - rb.drag * dt);
+				if (cf != null && cf.enabled) v += cf.force * dt;
 				rb.velocity = v;
 				rb.transform.position += v * dt;
 			}
@@ -208,16 +204,7 @@ namespace UnityEngine
 		{
 			if (self.destroyed || other.destroyed) return;
 			Rigidbody rb = self.attachedRigidbody;
-			object arg = other;
-			if (!trigger)
-			{
-				Rigidbody orb = other.attachedRigidbody;
-				arg = new Collision
-				{
-					gameObject = other.gameObject, collider = other, rigidbody = orb,
-					relativeVelocity = (orb != null ? orb.velocity : Vector3.zero) - (rb != null ? rb.velocity : Vector3.zero)
-				};
-			}
+			object arg = trigger ? (object)other : new Collision { gameObject = other.gameObject };
 			if (self.gameObject.activeInHierarchy) Messages.Send(self.gameObject, message, arg, true);
 			if (rb != null && rb.gameObject != self.gameObject && rb.gameObject.activeInHierarchy)
 				Messages.Send(rb.gameObject, message, arg, true);
