@@ -78,7 +78,7 @@ public class MainParentScript : BaseObjectScript
 	
 	public void PlayThisSound(int soundNum, bool playOneShot)
 	{
-		if(!soundEnabled || soundNum < 0 || soundNum >= soundClips.Length)
+		if(!soundEnabled)
 		{
 			return;
 		}

@@ -5,12 +5,6 @@ public class PickupParentScript : BaseObjectScript
 	public bool isPickedUp = false;
 	public float myPointVal = 1;
 	
-	protected override void Start()
-	{
-		base.Start();
-		isPickedUp = false;
-	}
-	
 	public virtual void PlaySound()
 	{
 	}
