@@ -202,4 +202,19 @@ public class PlayTests
 			Assert.Equal(0, BaseObjectScript.mainScript.gameState);
 		}
 	}
+
+	[Fact]
+	public void AQuitLevelStopsBehindTheMainMenu()
+	{
+		using (Game game = Play())
+		{
+			game.Do("wait 1", "click 20 20", "wait 0.5", "click Quit", "wait 1", "click Stats", "wait 1");
+			string stats = game.Do("screen");
+			Assert.Contains("Kamikazes Splattered: 0", stats);
+			string menu = game.Do("click Back", "wait 60", "click Stats", "wait 1");
+			Assert.DoesNotContain("Flurry:", menu);
+			Assert.DoesNotContain("Sam fell", menu);
+			Assert.Equal(stats, game.Do("screen"));
+		}
+	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class MainParentScript : BaseObjectScript
 {
-	// 0 menu, 1 game, 3/4 nothing drawn, 6 paused, 7 unpause
+	// 0 menu (the level is cleaned away), 1 game, 3/4 nothing drawn, 6 paused, 7 unpause
 	public int gameState = 0;
 	
 	// the game's sounds by number, played through this object's AudioSource
@@ -46,6 +46,11 @@ public class MainParentScript : BaseObjectScript
 	{
 		switch(newState)
 		{
+		case 0:
+			gameState = 0;
+			Time.timeScale = 1;
+			BaseObjectScript.thePlayerScript.CleanGame();
+			break;
 		case 1:
 			gameState = 1;
 			Time.timeScale = 1;
