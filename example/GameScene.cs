@@ -19,9 +19,7 @@ public static class GameScene
 
 		// game state, sounds and music
 		var music = Obj("music", V(0, 0, 0));
-		var musicSource = music.AddComponent<AudioSource>();
-		musicSource.clip = Clip("music_desert");
-		musicSource.loop = true;
+		music.AddComponent<AudioSource>().clip = Clip("music_desert");
 		var main = Obj("MainScript", V(0, 0, 0));
 		main.AddComponent<AudioSource>();
 		var mainScript = main.AddComponent<MainScript_SS>();
@@ -63,9 +61,6 @@ public static class GameScene
 		hud.playButtonMarker = Obj("playButtonMarker", V(-4.6875f, 97.8125f, 0));
 		hud.statsButtonMarker = Obj("statsButtonMarker", V(-4.6875f, 95.3125f, 0));
 		hud.moreGamesButtonMarker = Obj("moreGamesButtonMarker", V(10, 92.1875f, 0));
-		MenuButton("button_play", hud.playButtonMarker, "Play");
-		MenuButton("button_stats", hud.statsButtonMarker, "Stats");
-		MenuButton("button_moreGames", hud.moreGamesButtonMarker, "Quit");
 		hud.fireworkObj = EffectPrefab("firework", Far + V(0, 0, 10));
 		hud.fireworkObj.AddComponent<AudioSource>().clip = Clip("firework");
 
@@ -132,9 +127,7 @@ public static class GameScene
 		playerScript.dustEmitterObj = Emitter("dust_emitter", V(-0.5f, -1, 0), player);
 		playerScript.explodeEmitterObj = Emitter("explode_emitter", V(0, 0, 0), player);
 		playerScript.boostAttackEmitterObj = Emitter("boost_attack_emitter", V(0.5f, 0, 0), player);
-		var attackSource = playerScript.boostAttackEmitterObj.AddComponent<AudioSource>();
-		attackSource.clip = Clip("attack_loop");
-		attackSource.loop = true;
+		playerScript.boostAttackEmitterObj.AddComponent<AudioSource>().clip = Clip("attack_loop");
 		playerScript.rageFXEmitterObjA = Emitter("rageFX_emitterA", V(0.5f, 0.3f, 0), player);
 		playerScript.rageFXEmitterObjB = Emitter("rageFX_emitterB", V(-0.4f, 0.3f, 0), player);
 		playerScript.boostTrailEmitterObj = Obj("boost_trail", V(0, 0, 0), player);
@@ -308,12 +301,6 @@ public static class GameScene
 		var head = Mesh(name, V(0, 0.4f, 0), heads);
 		head.AddComponent<BoxCollider>().size = V(0.8f, 0.8f, 0.8f);
 		return head;
-	}
-
-	static void MenuButton(string name, GameObject marker, string id)
-	{
-		var button = WithAnim(Mesh(name, V(0, 0, 1), marker), 0.3f, "button_pressed");
-		button.AddComponent<InteractiveHUDScript_SS>().buttonID = id;
 	}
 
 	static GameObject ObjectiveMesh(string name, GameObject animator)

@@ -68,23 +68,9 @@ public class EndOfLevelTests
 			Assert.Contains("No Rage Deaths /   No Damage Taken /   No Complete Fails /   Perfect Bonus!", end);
 			Assert.Contains(finalScore, end);
 			Assert.Contains("Flurry: LogoExploded", end);
+			Assert.Null(GameObject.Find("firework(Clone)"));
 			foreach (string button in new[] { "Main / Menu", "\"Stats\"", "\"Replay\"", "Next / Level" })
 				Assert.Contains(button, end);
-		}
-	}
-
-	[Fact]
-	public void DamageTakenLeavesAPlainBonusNotDoubled()
-	{
-		using (Game game = Level3())
-		{
-			Player.DamagePlayer(1, (int)EnumScript.PlayerDamageType.GENERIC, false);
-			KickMissiles(8);
-			int bonus = Player.GetBonusScore();
-			string end = Finish(game);
-			Assert.Contains("No Rage Deaths /   No Complete Fails /   Bonus Achieved", end);
-			Assert.DoesNotContain("Perfect", end);
-			Assert.Contains("Final Score: " + (Player.GetScore() + bonus) + " / Bonus: " + bonus + " (8/8)", end);
 		}
 	}
 

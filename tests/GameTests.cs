@@ -70,6 +70,7 @@ public class StartTests
 		using (Game game = new Game())
 		{
 			string screen = game.Do("wait 1", "press z", "wait 0.5", "screen");
+			Assert.Contains("companyLogos_tex", screen);
 			Assert.DoesNotContain("\"Play\"", screen);
 			Assert.DoesNotContain("Touch My Big Muscles", screen);
 		}

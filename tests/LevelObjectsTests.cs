@@ -12,7 +12,7 @@ public class LevelObjectsTests
 	// How far ahead of the player a thing is.
 	static float Dx(Component thing) { return thing.transform.position.x - X; }
 	// Just ahead of the player, at his middle.
-	static Vector3 Front { get { return P.transform.position + Vector3.right * 1.5f; } }
+	static Vector3 Front { get { return P.transform.position + new Vector3(1.5f, 0, 0); } }
 
 	// Level 3 from the main menu's Play, past its help screens; the others as the end screen's Next Level starts them.
 	static Game Level(int level)
@@ -38,14 +38,14 @@ public class LevelObjectsTests
 		return thing;
 	}
 
-	// The first object of a kind that the level sends in, well ahead of the player.
-	static T Incoming<T>(Game game) where T : Component
+	// The first copy of a prefab that the level sends in, well ahead of the player.
+	static T Incoming<T>(Game game, string prefab) where T : Component
 	{
-		T thing;
-		for (int i = 0; (thing = (T)Object.FindObjectOfType(typeof(T))) == null && i < 150; i++)
+		GameObject thing;
+		for (int i = 0; (thing = GameObject.Find(prefab + "(Clone)")) == null && i < 150; i++)
 			game.Do("wait 0.1");
-		Assert.True(Dx(thing) > 10);
-		return thing;
+		Assert.True(Dx(thing.transform) > 10);
+		return thing.GetComponent<T>();
 	}
 
 	static ObstacleScript_SS Obstacle(string name)
@@ -58,7 +58,7 @@ public class LevelObjectsTests
 	// A kicked missile or grenade arriving just behind Sam.
 	static void ToSam(Game game, Component thing)
 	{
-		thing.transform.position = Sam.transform.position - Vector3.right * 1.5f;
+		thing.transform.position = Sam.transform.position - new Vector3(1.5f, 0, 0);
 		game.Do("wait 0.3");
 	}
 
@@ -146,7 +146,7 @@ public class LevelObjectsTests
 	{
 		using (Game game = Level(3))
 		{
-			MissileScript_SS missile = Incoming<MissileScript_SS>(game);
+			MissileScript_SS missile = Incoming<MissileScript_SS>(game, "missile");
 			game.Do("hold x");
 			missile.transform.position = Front;
 			string screen = game.Do("wait 0.1", "screen");
@@ -173,7 +173,7 @@ public class LevelObjectsTests
 	{
 		using (Game game = Level(7))
 		{
-			PuntableScript_SS frog = Ahead(Incoming<PuntableScript_SS>(game), 2, -0.6f);
+			PuntableScript_SS frog = Ahead(Incoming<PuntableScript_SS>(game, "frog"), 2, -0.6f);
 			string screen = game.Do("wait 0.2", "screen");
 			Assert.Contains("Label \"6\"", screen);
 			Assert.Contains("Label \"34\"", screen);
@@ -186,7 +186,7 @@ public class LevelObjectsTests
 	{
 		using (Game game = Level(9))
 		{
-			SeriousBombScript_SS bomb = Incoming<SeriousBombScript_SS>(game);
+			SeriousBombScript_SS bomb = Incoming<SeriousBombScript_SS>(game, "seriousBomb");
 			game.Do("hold x");
 			bomb.transform.position = Front;
 			string screen = game.Do("wait 0.2", "screen");
@@ -195,7 +195,7 @@ public class LevelObjectsTests
 			Assert.Contains("Label \"22\"", screen);
 			game.Do("release x", "wait 1");
 			bomb.Launch(Front);
-			bomb.rigidbody.velocity = Vector3.zero;
+			bomb.rigidbody.velocity = new Vector3();
 			game.Do("wait 0.3");
 			Assert.True(P.GetHealth() == 3 && !bomb.gameObject.active);
 		}
@@ -207,12 +207,12 @@ public class LevelObjectsTests
 		using (Game game = Level(15))
 		{
 			Assert.True(Sam.gameObject.active && Dx(Sam) > 10);
-			MissileScript_SS missile = Incoming<MissileScript_SS>(game);
+			MissileScript_SS missile = Incoming<MissileScript_SS>(game, "missile");
 			for (int hit = 0; hit < 3; hit++)
 				KickIntoSam(game, missile);
 			Assert.Equal(3, Sam.GetHealth());
 			Assert.Contains("Label \"3\"", game.Do("screen"));
-			SeriousBombScript_SS grenade = Incoming<SeriousBombScript_SS>(game);
+			SeriousBombScript_SS grenade = Incoming<SeriousBombScript_SS>(game, "seriousBomb");
 			grenade.SetBombType(3);
 			game.Do("hold x");
 			grenade.transform.position = Front;

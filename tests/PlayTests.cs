@@ -23,7 +23,7 @@ public class PlayTests
 		float ground = Player.transform.position.y, top = ground;
 		game.Do(commands);
 		for (int i = 0; i < 45; i++, game.Do("wait 0.03"))
-			top = Mathf.Max(top, Player.transform.position.y);
+			top = System.Math.Max(top, Player.transform.position.y);
 		return top - ground;
 	}
 
@@ -125,18 +125,18 @@ public class PlayTests
 				game.Do("wait 0.03");
 			Assert.Contains("Rage Overload!", game.Do("wait 0.1", "screen"));
 			Assert.True(Time.timeScale < 1);
-			// missiles ahead (a pooled missile's first launch only runs its Start, which parks it: launch again)
+			// a missile ahead, the only one out (a pooled missile's first launch only runs its Start, which parks it: launch again)
+			for (GameObject parked; (parked = GameObject.Find("missile(Clone)")) != null; )
+				parked.active = false;
 			BaseObjectScript.theObjectsControllerScript.LaunchMissile();
 			game.Do("wait 0.03");
 			BaseObjectScript.theObjectsControllerScript.LaunchMissile();
-			Object[] missiles = System.Array.FindAll(Object.FindObjectsOfType(typeof(MissileScript_SS)),
-				missile => ((MissileScript_SS)missile).transform.position.x > Player.transform.position.x);
-			Assert.NotEmpty(missiles);
+			GameObject missile = GameObject.Find("missile(Clone)");
+			Assert.True(missile.transform.position.x > Player.transform.position.x);
 			for (int i = 0; i < 90 && Player.GetHealth() == health; i++)
 				game.Do("wait 0.03");
 			Assert.Equal(health - 1, Player.GetHealth());
-			foreach (MissileScript_SS missile in missiles)
-				Assert.False(missile.gameObject.active);
+			Assert.False(missile.active);
 		}
 	}
 
@@ -152,8 +152,8 @@ public class PlayTests
 			float lowest = 1, highest = -100;
 			for (int i = 0; i < 40; i++, game.Do("wait 0.03"))
 			{
-				lowest = Mathf.Min(lowest, Player.transform.position.y);
-				highest = lowest < -4 ? Mathf.Max(highest, Player.transform.position.y) : highest;
+				lowest = System.Math.Min(lowest, Player.transform.position.y);
+				highest = lowest < -4 ? System.Math.Max(highest, Player.transform.position.y) : highest;
 			}
 			Assert.Equal(health - 1, Player.GetHealth());
 			Assert.True(highest > lowest + 2, "lowest " + lowest + ", highest " + highest);

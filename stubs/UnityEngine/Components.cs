@@ -8,9 +8,7 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		int width, height;
-
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public Texture2D(int width, int height) { }
 	}
 
 	// Nothing is drawn: the material keeps its colours.
@@ -29,7 +27,6 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float pitch = 1f;
 		public float volume = 1f;
-		public bool loop;
 		public AudioClip lastPlayed;
 		bool playing;
 
@@ -78,12 +75,10 @@ namespace UnityEngine
 		public bool autodestruct;
 	}
 
-	// Orthographic only: orthographicSize is half the view's height in world units; the screen origin is bottom-left.
+	// Orthographic only: the view is 20 world units high; the screen origin is bottom-left.
 	public class Camera : Behaviour
 	{
-		public float orthographicSize = 10f;
-
-		float PixelsPerUnit { get { return Screen.height / (2f * orthographicSize); } }
+		float PixelsPerUnit { get { return Screen.height / 20f; } }
 
 		public Vector3 WorldToScreenPoint(Vector3 world)
 		{
@@ -139,15 +134,14 @@ namespace UnityEngine
 			}
 		}
 
-		internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
+		internal virtual Vector3 LocalCenter { get { return new Vector3(); } }
 		internal virtual Vector3 LocalSize { get { return new Vector3(1, 1, 1); } }
 
 		internal void GetBox(out Vector3 min, out Vector3 max)
 		{
-			Vector3 s = transform.localScale;
-			Vector3 c = transform.position + Vector3.Scale(LocalCenter, s);
-			Vector3 size = Vector3.Scale(LocalSize, s);
-			Vector3 half = new Vector3(Mathf.Abs(size.x), Mathf.Abs(size.y), Mathf.Abs(size.z)) * 0.5f;
+			Vector3 s = transform.localScale, lc = LocalCenter, ls = LocalSize;
+			Vector3 c = transform.position + new Vector3(lc.x * s.x, lc.y * s.y, lc.z * s.z);
+			Vector3 half = new Vector3(Mathf.Abs(ls.x * s.x), Mathf.Abs(ls.y * s.y), Mathf.Abs(ls.z * s.z)) * 0.5f;
 			min = c - half;
 			max = c + half;
 		}

@@ -24,7 +24,7 @@ namespace UnityEngine
 		public static bool ThrowExceptions;
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
-		internal static readonly List<Object> toDestroy = new List<Object>();
+		internal static readonly List<GameObject> toDestroy = new List<GameObject>();
 		internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
 		internal static int frameCount;
@@ -64,7 +64,8 @@ namespace UnityEngine
 		// A left click at GUI coordinates (top-left origin) during the next frame; released the frame after.
 		public static void Click(float x, float y) { Input.Click(x, y); }
 
-		// One frame: Awake, Start, Update, due Invokes, coroutines, animations, physics, OnGUI, then the Destroys.
+		// One frame: Awake, Start, Update, due Invokes, coroutines, animations, physics, OnGUI, then the Destroys (with the
+		// autodestruct effects that no longer emit: no particles are simulated, so theirs are gone at once).
 		public static void Frame()
 		{
 			frameCount++;
@@ -84,6 +85,7 @@ namespace UnityEngine
 				if (go.activeInHierarchy)
 					foreach (Component c in go.components.ToArray())
 						if (c is Animation && ((Animation)c).enabled && !c.destroyed) ((Animation)c).Advance(Time.deltaTime);
+						else if (c is ParticleAnimator && ((ParticleAnimator)c).autodestruct && !go.particleEmitter.emit) Object.Destroy(go);
 
 			Physics.Step(Time.deltaTime);
 
@@ -94,9 +96,9 @@ namespace UnityEngine
 
 			while (toDestroy.Count > 0)
 			{
-				Object[] batch = toDestroy.ToArray();
+				GameObject[] batch = toDestroy.ToArray();
 				toDestroy.Clear();
-				foreach (Object o in batch) DestroyNow(o);
+				foreach (GameObject go in batch) DestroyNow(go);
 			}
 			Input.EndFrame();
 		}
@@ -128,32 +130,15 @@ namespace UnityEngine
 			if (m != null) Messages.Deliver(mb, m, null);
 		}
 
-		internal static void DestroyNow(Object o)
+		internal static void DestroyNow(GameObject go)
 		{
-			if (o.destroyed) return;
-			GameObject go = o as GameObject;
-			if (go != null)
-			{
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
-				foreach (Component c in go.components)
-				{
-					MonoBehaviour mb = c as MonoBehaviour;
-					if (mb != null && mb.awoken) Call(mb, "OnDestroy");
-				}
-				go.destroyed = true;
-				foreach (Component c in go.components) c.destroyed = true;
-				Transform p = go.transform.parent;
-				if (p != null) p.children.Remove(go.transform);
-				objects.Remove(go);
-			}
-			else if (o is Component)
-			{
-				if (o is Transform) { DestroyNow(((Component)o).gameObject); return; }
-				Component c = (Component)o;
-				c.destroyed = true;
-				c.gameObject.components.Remove(c);
-			}
-			else o.destroyed = true;
+			if (go.destroyed) return;
+			foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+			go.destroyed = true;
+			foreach (Component c in go.components) c.destroyed = true;
+			Transform p = go.transform.parent;
+			if (p != null) p.children.Remove(go.transform);
+			objects.Remove(go);
 			invokes.RemoveAll(i => i.owner.destroyed);
 			foreach (Coroutine co in coroutines) if (co.owner.destroyed) co.done = true;
 		}
@@ -282,7 +267,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return new AsyncOperation(); }
 	}
 
-	// Ints, floats and strings in a plain text file ("i|f|s <tab> key <tab> value", escaped), written on each change.
+	// Ints and floats in a plain text file ("i|f <tab> key <tab> value"), written on each change.
 	public static class PlayerPrefs
 	{
 		static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".samsuicide_prefs");
@@ -311,10 +296,8 @@ namespace UnityEngine
 			var sb = new StringBuilder();
 			foreach (KeyValuePair<string, object> p in Values)
 			{
-				string type = p.Value is int ? "i" : (p.Value is float ? "f" : "s");
-				string text = p.Value is float ? ((float)p.Value).ToString("R", System.Globalization.CultureInfo.InvariantCulture)
-					: Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture);
-				sb.Append(type).Append('\t').Append(Escape(p.Key)).Append('\t').Append(Escape(text)).Append('\n');
+				string text = Convert.ToString(p.Value, System.Globalization.CultureInfo.InvariantCulture);
+				sb.Append(p.Value is int ? "i" : "f").Append('\t').Append(p.Key).Append('\t').Append(text).Append('\n');
 			}
 			string dir = Path.GetDirectoryName(Path.GetFullPath(filePath));
 			if (!string.IsNullOrEmpty(dir)) Directory.CreateDirectory(dir);
@@ -329,26 +312,12 @@ namespace UnityEngine
 			{
 				string[] parts = line.Split('\t');
 				if (parts.Length != 3) continue;
-				string key = Unescape(parts[1]), text = Unescape(parts[2]);
+				string key = parts[1], text = parts[2];
 				var inv = System.Globalization.CultureInfo.InvariantCulture;
 				int i; float f;
 				if (parts[0] == "i" && int.TryParse(text, System.Globalization.NumberStyles.Integer, inv, out i)) values[key] = i;
 				else if (parts[0] == "f" && float.TryParse(text, System.Globalization.NumberStyles.Float, inv, out f)) values[key] = f;
-				else if (parts[0] == "s") values[key] = text;
 			}
-		}
-
-		static string Escape(string s) { return s.Replace("\\", "\\\\").Replace("\t", "\\t").Replace("\n", "\\n").Replace("\r", "\\r"); }
-		static string Unescape(string s)
-		{
-			var sb = new StringBuilder();
-			for (int i = 0; i < s.Length; i++)
-			{
-				if (s[i] != '\\' || i + 1 >= s.Length) { sb.Append(s[i]); continue; }
-				char n = s[++i];
-				sb.Append(n == 't' ? '\t' : n == 'n' ? '\n' : n == 'r' ? '\r' : n);
-			}
-			return sb.ToString();
 		}
 	}
 }

@@ -77,9 +77,10 @@ namespace UnityEngine
 		// True in the frame of a host click inside the button (only the first button drawn under the click takes it).
 		public static bool Button(Rect position, string text, GUIStyle style) { return Pressed(Add("Button", text, position)); }
 		public static bool Button(Rect position, Texture image, GUIStyle style) { return Pressed(Add("Button", NameOf(image), position)); }
-		static bool Pressed(Rect screenRect)
+		static bool Pressed(Rect r)
 		{
-			if (clickUsed || !Input.clickThisFrame || !screenRect.Contains(Input.guiClick)) return false;
+			Vector2 p = Input.guiClick;
+			if (clickUsed || !Input.clickThisFrame || p.x < r.x || p.x >= r.x + r.width || p.y < r.y || p.y >= r.y + r.height) return false;
 			clickUsed = true;
 			return true;
 		}

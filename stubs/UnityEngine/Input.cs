@@ -73,7 +73,7 @@ namespace UnityEngine
 			fresh.Clear();
 			now = new HashSet<KeyCode>();
 			before = new HashSet<KeyCode>();
-			mouse = Vector3.zero;
+			mouse = new Vector3();
 			clickPending = clickThisFrame = false;
 		}
 

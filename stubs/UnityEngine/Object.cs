@@ -34,38 +34,13 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			if (IsNull(original)) throw new ArgumentException("The thing you want to instantiate is null.");
-			if (original is GameObject) return Cloner.Clone((GameObject)original, null);
-			if (original is Component)
-			{
-				var map = new Dictionary<Object, Object>();
-				Cloner.Clone(((Component)original).gameObject, map);
-				return map[original];
-			}
-			Object copy = (Object)original.MemberwiseClone();
-			copy.id = nextId++;
-			copy.name = original.name + "(Clone)";
-			return copy;
+			return Cloner.Clone((GameObject)original);
 		}
 
 		// Removed at the end of the current frame (see Engine.Frame).
-		public static void Destroy(Object obj)
+		public static void Destroy(GameObject obj)
 		{
 			if (!IsNull(obj)) Engine.toDestroy.Add(obj);
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			var result = new List<Object>();
-			foreach (GameObject go in Engine.objects)
-				if (go.activeInHierarchy)
-					foreach (Component c in go.components)
-						if (type.IsInstanceOfType(c)) result.Add(c);
-			return result.ToArray();
 		}
 	}
 
@@ -374,9 +349,9 @@ namespace UnityEngine
 		const BindingFlags Flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		internal static GameObject Clone(GameObject original, Dictionary<Object, Object> map)
+		internal static GameObject Clone(GameObject original)
 		{
-			if (map == null) map = new Dictionary<Object, Object>();
+			var map = new Dictionary<Object, Object>();
 			var copies = new List<Component>();
 			GameObject root = CopyTree(original, null, map, copies);
 			root.name = original.name + "(Clone)";

@@ -168,7 +168,7 @@ namespace UnityEngine
 			Vector3 amin = a.prevMin, amax = a.prevMax, bmin = b.prevMin, bmax = b.prevMax;
 			foreach (int k in new int[] { 1, 0, 2 })
 			{
-				float gap = Mathf.Max(Get(amin, k) - Get(bmax, k), Get(bmin, k) - Get(amax, k));
+				float gap = System.Math.Max(Get(amin, k) - Get(bmax, k), Get(bmin, k) - Get(amax, k));
 				if (gap >= -0.001f) { axis = k; break; }
 			}
 			if (axis < 0)
@@ -177,7 +177,7 @@ namespace UnityEngine
 				float best = float.MaxValue;
 				for (int k = 0; k < 3; k++)
 				{
-					float p = Mathf.Min(Get(a.max, k) - Get(b.min, k), Get(b.max, k) - Get(a.min, k));
+					float p = System.Math.Min(Get(a.max, k) - Get(b.min, k), Get(b.max, k) - Get(a.min, k));
 					if (p < best) { best = p; axis = k; }
 				}
 			}
