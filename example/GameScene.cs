@@ -170,6 +170,8 @@ public static class GameScene
 		for (int i = 0; i < pieceWidth.Length; i++)
 			generator.terrainList[i] = Prefab(Terrain(i, "terrain_" + i, Far, desertTerrain));
 		generator.castleList = new Object[] { Prefab(Mesh("castle", Far)) };
+		foreach (string castleScene in new[] { "LC_castle_inflated", "LC_castle_cardboard", "LC_castle_propped" })
+			Engine.AdditiveLevels[castleScene] = (GameObject)generator.castleList[0];
 		for (int i = 0; i < 6; i++)
 			Terrain(7, "terrain_intro_" + i, V(-40 + 15 * i, 0, 0), desertTerrain);
 		generator.startingTerrainObj = Terrain(7, "terrain_start", V(50, 0, 0), desertTerrain);

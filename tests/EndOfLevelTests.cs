@@ -191,7 +191,7 @@ public class EndOfLevelTests
 			});
 			Assert.Contains("Flurry: PlayerDamaged level=3\n", printed);
 			Assert.Contains("Flurry: PlayerDeathRestart level=3\n", printed);
-			game.Do("wait 3");
+			game.Do("wait 3", "click Next", "wait 1", "click Next", "wait 1", "click Exit", "wait 0.5");
 			Player.SetRageTime(0.4f * BaseObjectScript.theHudScript.ComputeMaxRageMeterTime());
 			Assert.Contains("Flurry: SamTeaBagged level=3\n", Printed(() => Player.StartCoroutine(Player.StartHappyEnding())));
 			Assert.Contains("Flurry: LevelFinished level=3\n", Finish(game));

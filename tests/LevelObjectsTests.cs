@@ -122,8 +122,8 @@ public class LevelObjectsTests
 			Transform pickup = GameObject.Find("pickupA").transform;
 			Obstacle("spiketrapA");
 			game.Do("wait 1.8", "hold x", "wait 0.5", "release x");
-			string[] texts = { "1-Up", "Combo Up!", null, "Rageless", "Slow" };
-			foreach (int type in new[] { 0, 1, 3, 4 })
+			string[] texts = { "1-Up", "Combo Up!", "Combo Up!", "Rageless", "Slow" };
+			foreach (int type in new[] { 0, 1, 2, 3, 4 })
 			{
 				pickup.position = new Vector3(-340, -30, 0);
 				Assert.True(BaseObjectScript.theRandomGeneratorScript.SpawnPickup(type, 3.5f, 9f));
@@ -132,7 +132,7 @@ public class LevelObjectsTests
 				pickup.position = P.transform.position;
 				string screen = game.Do("wait 0.1", "screen");
 				Assert.Contains("Label \"" + texts[type] + "\"", screen);
-				Assert.True(type != 1 || screen.Contains("Label \"x2\""));
+				Assert.True(type == 0 || type > 2 || screen.Contains("Label \"x" + (type + 1) + "\""));
 				Assert.True(type != 3 || rage > 0 && P.GetRagePercent() == 0 && Hud.explosion_meter.transform.localScale.x == 0);
 				Assert.True(type != 4 || P.GetForwardSpeedMin() < speed * 0.6f);
 				game.Do("wait 0.5");
@@ -165,6 +165,13 @@ public class LevelObjectsTests
 			missile.Launch(Front);
 			game.Do("wait 0.2");
 			Assert.True(P.GetHealth() == 3 && !missile.gameObject.active);
+			// one launched inside a gap's death floor rises out of it and no further
+			Transform gap = GameObject.Find("capRightA").transform;
+			gap.position = P.transform.position + new Vector3(5, -20, 0);
+			missile.Launch(gap.position + new Vector3(15, -8, 0));
+			game.Do("wait 1");
+			Assert.True(missile.gameObject.active);
+			Assert.InRange(missile.transform.position.y - gap.position.y, -6, -5);
 		}
 	}
 
@@ -173,6 +180,8 @@ public class LevelObjectsTests
 	{
 		using (Game game = Level(7))
 		{
+			game.Do("wait 1");
+			Assert.Null(GameObject.Find("frog(Clone)"));
 			PuntableScript_SS frog = Ahead(Incoming<PuntableScript_SS>(game, "frog"), 2, -0.6f);
 			string screen = game.Do("wait 0.2", "screen");
 			Assert.Contains("Label \"6\"", screen);
@@ -245,6 +254,7 @@ public class LevelObjectsTests
 			Assert.InRange(Sam.transform.position.x, level.GetCastleDistance() - 60, level.GetCastleDistance() + 20);
 			for (int i = 0; i < 40 && !P.IsCastleHit(); i++)
 				game.Do("wait 0.5");
+			Assert.InRange(GameObject.Find("castle").transform.position.x, level.GetCastleDistance() - 60, level.GetCastleDistance() + 20);
 			Assert.Matches("Label \"(Victory|Winning|You / Totally|Mission|You / Rule)", game.Do("screen"));
 			Assert.Contains("Level Complete", game.Do("wait 10", "screen"));
 		}

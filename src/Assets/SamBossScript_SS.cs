@@ -356,7 +356,7 @@ public class SamBossScript_SS : BaseObjectScript {
 	
 	void StartGrenadeLaunch() {
 		//if sam is not already throwing a bomb or in the process of throwing one
-		if (theObjectsControllerScript.IsSafeToFireGrenade() && !animation.IsPlaying("BombThrowWindup")) {
+		if (theObjectsControllerScript.IsSafeToFireGrenade() && !animation.IsPlaying("sam_throw_bomb")) {
         	Invoke("GrenadeLaunchWindup", 0.1f);	
 			
 			//play sound
@@ -378,7 +378,7 @@ public class SamBossScript_SS : BaseObjectScript {
 	void EquipBomb() {
 
 		//if he is not in the process of throwing a different bomb
-		if (!animation.IsPlaying("GrenadeLaunchWindup") && !animation.IsPlaying("sam_fire_weapon") && theObjectsControllerScript.GiveSamABomb()) {
+		if (!IsInvoking("GrenadeLaunchWindup") && !animation.IsPlaying("sam_fire_weapon") && theObjectsControllerScript.GiveSamABomb()) {
 			Invoke("BombThrowWindup", 0.75f);
 			
 			//play sound

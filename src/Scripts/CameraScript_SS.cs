@@ -12,15 +12,17 @@ public class CameraScript_SS : BaseObjectScript
 	private float shakeAmount = 0;
 	private float shakeTime = 0;
 	private bool followPlayer = true;
+	// where the camera rests, the shake aside
+	private Vector3 restPos;
 	
 	void Update()
 	{
-		Vector3 camPos = camGameObj.transform.position;
-		
 		if(followPlayer)
 		{
-			camPos = BaseObjectScript.thePlayerScript.transform.position + playerOffset;
+			restPos = BaseObjectScript.thePlayerScript.transform.position + playerOffset;
 		}
+		
+		Vector3 camPos = restPos;
 		
 		if(shakeTime > 0)
 		{

@@ -22,6 +22,8 @@ namespace UnityEngine
 		public static Action<string> Log = Console.WriteLine;
 		// Exceptions thrown by the game's methods are logged and the frame goes on, as in Unity; true rethrows them.
 		public static bool ThrowExceptions;
+		// The extra scenes that Application.LoadLevelAdditiveAsync loads, by name: each is one object the host builds.
+		public static readonly Dictionary<string, GameObject> AdditiveLevels = new Dictionary<string, GameObject>();
 
 		internal static readonly List<GameObject> objects = new List<GameObject>();
 		internal static readonly List<GameObject> toDestroy = new List<GameObject>();
@@ -43,6 +45,7 @@ namespace UnityEngine
 			toDestroy.Clear();
 			coroutines.Clear();
 			invokes.Clear();
+			AdditiveLevels.Clear();
 			frameCount = 0;
 			Time.Reset();
 			Input.Reset();
@@ -263,8 +266,14 @@ namespace UnityEngine
 	{
 		public static void OpenURL(string url) { Engine.Log("OpenURL: " + url); }
 		public static void Quit() { Engine.QuitRequested = true; }
-		// Extra scenes are not loaded here (the host builds the whole scene): the operation is done at once.
-		public static AsyncOperation LoadLevelAdditiveAsync(string levelName) { return new AsyncOperation(); }
+		// Adds a copy of the host's object for that scene, under the object's own name; the operation is done at once.
+		public static AsyncOperation LoadLevelAdditiveAsync(string levelName)
+		{
+			GameObject level;
+			if (Engine.AdditiveLevels.TryGetValue(levelName, out level))
+				Object.Instantiate(level).name = level.name;
+			return new AsyncOperation();
+		}
 	}
 
 	// Ints and floats in a plain text file ("i|f <tab> key <tab> value"), written on each change.

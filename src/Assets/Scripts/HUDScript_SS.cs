@@ -781,7 +781,7 @@ public partial class HUDScript_SS : HUDParentScript {
 		//skip past challenge awards if it's a challenge level
 		if(IsChallengeLevelActive())
 		{
-			endScreenTallyCount = (int)TallySection.PlayClickSoundStart;
+			endScreenTallyCount = (int)TallySection.PlayClickSoundStart - 1;
 		}
 		else
 		{

@@ -235,7 +235,8 @@ public class MissileScript_SS : BaseObjectScript
 		
 		if (explosionUsesPlayerVelocityX)
 			explosionFXObj.particleEmitter.worldVelocity = new Vector3(thePlayerScript.rigidbody.velocity.x*playerVelocityPercent , 0, 0);
-		explosionFXObj.particleEmitter.Emit();
+		if (emitExplosionParticles)
+			explosionFXObj.particleEmitter.Emit();
 		
 		Deactivate();
 	}
@@ -334,7 +335,7 @@ public class MissileScript_SS : BaseObjectScript
 	
 	private void OnTriggerExit(Collider other)
 	{
-		if (other.tag == "Terrain")
+		if (other.tag == "Terrain" || other.tag == "TerrainDeath")
 		{
 			isInTerrain --;
 			if (isInTerrain < 0)

@@ -254,6 +254,7 @@ public class ObjectsController_SS : BaseObjectScript
 								if (!bs.gameObject.active)
 								{
 									puntableSpawnTime -= Time.deltaTime;
+									break;
 								}
 							}
 						}

@@ -98,7 +98,7 @@ public class PickupScript_SS : PickupParentScript {
 				BaseObjectScript.theHudScript.AddFloatingText("1-Up", GetFloatingTextPos(), true);
 				
 			}
-			else if (type == 1) { // combo
+			else if (type == 1 || type == 2) { // combo
 				
 				BaseObjectScript.thePlayerScript.IncreaseNumCombos(5);
 				BaseObjectScript.theHudScript.AddFloatingText("Combo Up!", GetFloatingTextPos(), true);

@@ -510,6 +510,7 @@ public partial class HUDScript_SS : HUDParentScript
 		Vector2 stringSize = MediumTextStyle.CalcSize(new GUIContent(pointsString));
 		
 		tempRect.width = stringSize.x;
+		tempRect.height = stringSize.y;
 		tempRect.x = 3.0f;
 		tempRect.y = Screen.height - tempRect.height;
 		
@@ -655,6 +656,7 @@ public partial class HUDScript_SS : HUDParentScript
 
 			buttonClicked = "Quit";
 			buttonClickedTimer = 0.3f;
+			jumpPressedDown = false;
 			CancelInvoke();
 			
 			LogFlurryEvent(3, currentLevelNum, 0.0f);
@@ -747,6 +749,7 @@ public partial class HUDScript_SS : HUDParentScript
 				buttonClicked = "Replay";
 				buttonClickedTimer = 0.3f;
 				attackPressedDown = false;
+				pausePressedDown = false;
 			}
 			DrawButtonText(tempRect, "Replay", false);
 		}

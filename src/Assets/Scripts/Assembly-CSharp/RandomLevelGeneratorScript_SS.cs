@@ -251,7 +251,7 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 		}
 
 		float randVal = UnityEngine.Random.value * counter;
-		randVal = Mathf.Clamp(counter, counter*0.30f, counter);
+		randVal = Mathf.Clamp(randVal, counter*0.30f, counter);
 		return randVal;
 	}
 	
@@ -437,7 +437,7 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 			numPuntablesToSpawn = 0;
 			break;
 		case 46:
-			theObjectsControllerScript.SetFireRandomMissiles(true, 6f, 525f, 0.25f, 1f, 5f);
+			theObjectsControllerScript.SetFireRandomMissiles(true, 6f, 5.25f, 0.25f, 1f, 5f);
 			theObjectsControllerScript.SetFireRandomBombs(true, 5f, 3f, 0.25f, 1f, 8f);
 			numMissilesToSpawn = 4;
 			numBombsToSpawn = 2;
@@ -751,6 +751,9 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 				}				
 				useSpiketrapA = !useSpiketrapA;
 				break;
+			case 12: //Castle
+				SpawnCastle(objSpawnPos);
+				break;
 			case 14: //Obstacle counter
 				if(obstacleCounter < 0){
 					if(SpawnRandomObstacle(objSpawnPos)){
@@ -1038,6 +1041,7 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 	
 	public void LoadCastle(){
 		castleLoaded = 1;
+		StartCoroutine(StartCastleSpawn());
 		
 		if(!theSamScript.gameObject.active){
 			ActivateSam();

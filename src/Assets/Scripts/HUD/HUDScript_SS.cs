@@ -605,7 +605,7 @@ public partial class HUDScript_SS : HUDParentScript
 			health_icon_animator.animation.Play("health_icon_damaged");
 		}
 
-		CancelInvoke();
+		CancelInvoke("HideHealthAnimator");
 		Invoke("HideHealthAnimator", health_icon_animator.animation["health_icon_damaged"].length);
 
 		UpdateHealthIcons();
@@ -623,7 +623,7 @@ public partial class HUDScript_SS : HUDParentScript
 			health_icon_animator.animation.Play("health_icon_1up");
 		}
 		
-		CancelInvoke();
+		CancelInvoke("HideHealthAnimator");
 		Invoke("HideHealthAnimator", health_icon_animator.animation["health_icon_1up"].length);
 	}
 
@@ -743,11 +743,11 @@ public partial class HUDScript_SS : HUDParentScript
 			tempRect.y += tempRect.height;
 			float comboFade = Mathf.Clamp(BaseObjectScript.thePlayerScript.GetComboTime(), 0, 1);
 
+			tempLabel = "x" + BaseObjectScript.thePlayerScript.GetComboMultiplier();
 			tempVect2 = HugeBoinkTextStyle.CalcSize(new GUIContent(tempLabel));
 			tempRect.width = tempVect2.x;
 			tempRect.height = tempVect2.y;
 			
-			tempLabel = "x" + BaseObjectScript.thePlayerScript.GetComboMultiplier();
 
 
 			GUI.color = new Color(0.95f, 0.1f, 0.1f, comboFade);
