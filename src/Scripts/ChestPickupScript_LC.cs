@@ -70,10 +70,10 @@ public class ChestPickupScript_LC : PickupScript_SS {
 		}
 		else { // fly after player
 			
-			float autoMoveSpeed = (BaseObjectScript.thePlayerScript.GetForwardSpeedMin() * 1.25f);
-			autoMoveSpeed = Mathf.Clamp(autoMoveSpeed, 10, 60f);
+			float chaseSpeed = (BaseObjectScript.thePlayerScript.GetForwardSpeedMin() * 1.25f);
+			chaseSpeed = Mathf.Clamp(chaseSpeed, 10, 60f);
 			
-			transform.position = new Vector3(transform.position.x + Time.deltaTime * autoMoveSpeed, transform.position.y + 0.002f + raiseAmount, transform.position.z);
+			transform.position = new Vector3(transform.position.x + Time.deltaTime * chaseSpeed, transform.position.y + 0.002f + raiseAmount, transform.position.z);
 			flyForwardTimer -= Time.deltaTime;
 			
 			if (flyForwardTimer < 0) {

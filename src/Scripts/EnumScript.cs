@@ -44,9 +44,9 @@ public enum ScoringType
 
 public enum TallySection
 {
-	JQuerySuicide = 1,
-	JQueryDamage = 2,
-	JQueryDeath = 3,
+	NoSuicide = 1,
+	NoDamage = 2,
+	NoDeath = 3,
 	ObjectiveAchieved = 4,
 	ScoreModifierUp = 5,
 	PlayClickSoundStart = 7,

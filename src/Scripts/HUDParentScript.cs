@@ -177,6 +177,6 @@ public class HUDParentScript : BaseObjectScript
 	// the game's side of a pause: its state and time
 	public void SetGamePaused(bool paused)
 	{
-		BaseObjectScript.mainScript.GoToState(paused ? 6 : 7);
+		BaseObjectScript.mainScript.GoToState(paused ? (int)EnumScript.GameStates.PAUSED : 7);
 	}
 }

@@ -177,131 +177,131 @@ public partial class HUDScript_SS : HUDParentScript
 		switch(currentLevelNum)
 		{
 			case 1:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(2);
 				break;
 			case 2:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(15);
 				break;
 			case 3:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(8);
 				break;
 			case 4:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(13);
 				break;
 			case 6:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(12);
 				break;
 			case 7:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(35);
 				break;
 			case 8:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(15);
 				break;
 			case 9:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(23);
 				break;
 			case 11:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(22);
 				break;
 			case 12:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 13:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 14:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(30);
 				break;
 			case 16:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(25);
 				break;
 			case 17:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 18:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(30);
 				break;
 			case 19:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 21:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(20);
 				break;
 			case 22:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(25);
 				break;
 			case 23:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 24:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(30);
 				break;
 			case 26:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(24);
 				break;
 			case 27:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(45);
 				break;
 			case 28:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(30);
 				break;
 			case 29:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(40);
 				break;
 			case 31:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(30);
 				break;
 			case 32:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(60);
 				break;
 			case 33:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(75);
 				break;
 			case 34:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(55);
 				break;
 			case 36:
-				currentScoringType = 15;
+				currentScoringType = (int)ScoringType.SmashScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(36);
 				break;
 			case 37:
-				currentScoringType = 16;
+				currentScoringType = (int)ScoringType.PuntCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(64);
 				break;
 			case 38:
-				currentScoringType = 12;
+				currentScoringType = (int)ScoringType.MissileCalibrationScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(85);
 				break;
 			case 39:
-				currentScoringType = 13;
+				currentScoringType = (int)ScoringType.MadBomberFetchScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(85);
 				break;
 			case 5:
@@ -312,27 +312,27 @@ public partial class HUDScript_SS : HUDParentScript
 			case 30:
 			case 35:
 			case 40:
-				currentScoringType = 14;
+				currentScoringType = (int)ScoringType.BeatSamScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			case 42:
-				currentScoringType = 8;
+				currentScoringType = (int)ScoringType.EndlessScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			case 44:
-				currentScoringType = 6;
+				currentScoringType = (int)ScoringType.MissileScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			case 45:
-				currentScoringType = 7;
+				currentScoringType = (int)ScoringType.MadBomberScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			case 46:
-				currentScoringType = 7;
+				currentScoringType = (int)ScoringType.MadBomberScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			case 43:
-				currentScoringType = 9;
+				currentScoringType = (int)ScoringType.FrogPuntScoring;
 				BaseObjectScript.thePlayerScript.SetObjectiveTarget(-1);
 				break;
 			default:
@@ -351,9 +351,7 @@ public partial class HUDScript_SS : HUDParentScript
 		BaseObjectScript.thePlayerScript.SetBonusWinScore(0f);
 
 
-		int winBonus = 1;
-
-		BaseObjectScript.thePlayerScript.SetBonusWinScore(winBonus);
+		BaseObjectScript.thePlayerScript.SetBonusWinScore(1);
 		BaseObjectScript.theRandomGeneratorScript.SetCastleDistance(castleDistanceTemp);
 		
 		
@@ -362,7 +360,7 @@ public partial class HUDScript_SS : HUDParentScript
 		currentMenu = 20; //instructions before initial level play
 		nextMenu = 0;
 		
-		if(currentScoringType == 14)
+		if(currentScoringType == (int)ScoringType.BeatSamScoring)
 		{
 			BaseObjectScript.theSamScript.Invoke("PlayStartBark", 2.0f);
 		}
@@ -444,17 +442,17 @@ public partial class HUDScript_SS : HUDParentScript
 				eventName += "QuitLevel";
 				FlurryBinding.logEventWithParameters(eventName, eventParams, false);
 				break;
-			case 4:
+			case (int)EnumScript.Flurry.DAMAGED:
 				eventParams.Add("level", "" + intParam);
 				eventName += "PlayerDamaged";
 				FlurryBinding.logEventWithParameters(eventName, eventParams, false);
 				break;
-			case 5:
+			case (int)EnumScript.Flurry.DIED:
 				eventParams.Add("level", "" + intParam);
 				eventName += "PlayerDeathRestart";
 				FlurryBinding.logEventWithParameters(eventName, eventParams, false);
 				break;
-			case 8:
+			case (int)EnumScript.Flurry.HAPPY:
 				eventParams.Add("level", "" + intParam);
 				eventName += "SamTeaBagged";
 				FlurryBinding.logEventWithParameters(eventName, eventParams, false);
@@ -475,9 +473,9 @@ public partial class HUDScript_SS : HUDParentScript
 
 	void ShowControlsScreen()
 	{
-		if(BaseObjectScript.mainScript.gameState == 1)
+		if(BaseObjectScript.mainScript.gameState == (int)EnumScript.GameStates.GAME)
 		{
-			BaseObjectScript.mainScript.GoToState(6);
+			BaseObjectScript.mainScript.GoToState((int)EnumScript.GameStates.PAUSED);
 			currentMenu = 15;
 			currentButtonSet = 15;
 			helpCalledFromMainMenu = false;
@@ -760,9 +758,9 @@ public partial class HUDScript_SS : HUDParentScript
 	void DrawObjectiveCounter()
 	{
 		if(BaseObjectScript.thePlayerScript.GetRemainingObjectiveTarget() > 0
-			|| (currentScoringType == 14 && BaseObjectScript.theSamScript.GetHealth() > 0 ) )
+			|| (currentScoringType == (int)ScoringType.BeatSamScoring && BaseObjectScript.theSamScript.GetHealth() > 0 ) )
 		{
-			if(currentScoringType == 14)
+			if(currentScoringType == (int)ScoringType.BeatSamScoring)
 			{
 				tempLabel = "" + BaseObjectScript.theSamScript.GetHealth();
 			}
@@ -798,7 +796,7 @@ public partial class HUDScript_SS : HUDParentScript
 		objectiveObj_sam.renderer.enabled = false;
 
 
-		if(currentScoringType == 15)
+		if(currentScoringType == (int)ScoringType.SmashScoring)
 		{
 			if(IsJungleThemeActive())
 			{
@@ -809,19 +807,19 @@ public partial class HUDScript_SS : HUDParentScript
 				objectiveObj_cactus.renderer.enabled = true;
 			}
 		}
-		else if(currentScoringType == 12)
+		else if(currentScoringType == (int)ScoringType.MissileCalibrationScoring)
 		{
 			objectiveObj_missile.renderer.enabled = true;
 		}
-		else if(currentScoringType == 13)
+		else if(currentScoringType == (int)ScoringType.MadBomberFetchScoring)
 		{
 			objectiveObj_bomb.renderer.enabled = true;
 		}
-		else if(currentScoringType == 16)
+		else if(currentScoringType == (int)ScoringType.PuntCalibrationScoring)
 		{
 			objectiveObj_puntable.renderer.enabled = true;
 		}
-		else if(currentScoringType == 14)
+		else if(currentScoringType == (int)ScoringType.BeatSamScoring)
 		{
 			objectiveObj_sam.renderer.enabled = true;
 		}
@@ -926,9 +924,7 @@ public partial class HUDScript_SS : HUDParentScript
 	
 	void DrawFloatingScores()
 	{
-		FloatingScoreInfo fsInfo;
-		foreach (FloatingScoreInfo t in floatingTextInfos) {
-			fsInfo = t;
+		foreach (FloatingScoreInfo fsInfo in floatingTextInfos) {
 			if(fsInfo.lifetime < 0)
 			{
 				continue;

@@ -35,12 +35,12 @@ public partial class HUDScript_SS : HUDParentScript
 			
 			finalMsg = string.Empty;
 			
-			if(endScreenTallyCount >= 8)
+			if(endScreenTallyCount >= (int)TallySection.Score)
 			{
 				finalMsg += "Final Score: "  + tempScore;
 			}
 			
-			if(!IsChallengeLevelActive() && endScreenTallyCount >= 7)
+			if(!IsChallengeLevelActive() && endScreenTallyCount >= (int)TallySection.PlayClickSoundStart)
 			{
 				if(showBonus)
 				{
@@ -51,7 +51,7 @@ public partial class HUDScript_SS : HUDParentScript
 					finalMsg += "\nNo Bonus: ";
 				}
 				
-				if(currentScoringType != 14)
+				if(currentScoringType != (int)ScoringType.BeatSamScoring)
 				{
 					finalMsg += " (" + BaseObjectScript.thePlayerScript.GetObjectiveCounter() + "/" + BaseObjectScript.thePlayerScript.GetObjectiveTarget() + ")";
 				}
@@ -78,7 +78,7 @@ public partial class HUDScript_SS : HUDParentScript
 			
 			tempStyle.alignment = tempAlignment;
 			
-			if(endScreenTallyCount >= 10)
+			if(endScreenTallyCount >= (int)TallySection.NewHighScoreUnlocks)
 			{
 				//Label 2 - HIGH SCORE
 				
@@ -115,7 +115,7 @@ public partial class HUDScript_SS : HUDParentScript
 				GUI.Label(tempRect, finalMsg, tempStyle);
 			}			
 			
-			if(!IsChallengeLevelActive() && endScreenTallyCount >= 1)
+			if(!IsChallengeLevelActive() && endScreenTallyCount >= (int)TallySection.NoSuicide)
 			{
 				if(isLargeScreen)
 				{
@@ -131,15 +131,15 @@ public partial class HUDScript_SS : HUDParentScript
 				
 				finalMsg = string.Empty;
 				
-				if(!playerSuicidedThisRound && endScreenTallyCount >= 1)
+				if(!playerSuicidedThisRound && endScreenTallyCount >= (int)TallySection.NoSuicide)
 				{
 					finalMsg += "\n  No Rage Deaths";
 				}
-				if(!playerWasDamagedThisRound && endScreenTallyCount >= 2)
+				if(!playerWasDamagedThisRound && endScreenTallyCount >= (int)TallySection.NoDamage)
 				{			
 					finalMsg += "\n  No Damage Taken";
 				}
-				if(!playerDiedThisRound && endScreenTallyCount >= 3)
+				if(!playerDiedThisRound && endScreenTallyCount >= (int)TallySection.NoDeath)
 				{
 					finalMsg += "\n  No Complete Fails";
 				}
@@ -148,7 +148,7 @@ public partial class HUDScript_SS : HUDParentScript
 				
 				if(showBonus)
 				{				
-					if(endScreenTallyCount >= 4)
+					if(endScreenTallyCount >= (int)TallySection.ObjectiveAchieved)
 					{
 						if(silverAchieved)
 						{
@@ -291,7 +291,7 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			if(paused)
 			{
-				BaseObjectScript.mainScript.GoToState(6);
+				BaseObjectScript.mainScript.GoToState((int)EnumScript.GameStates.PAUSED);
 				
 				currentMenu = 16;			// pause menu
 				currentButtonSet = 16;

@@ -623,11 +623,11 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		else if (PlayerPrefs.GetInt("level" + levelNum) == 5)
 		{
-			float tripleHeight = rRect.height;
+			float height = rRect.height;
 			rRect.width = (float)Screen.width * 0.067f;
 			rRect.height = rRect.width;
 			rRect.x += rRect.width * 0.1f;
-			rRect.y += tripleHeight - rRect.height * 0.9f;
+			rRect.y += height - rRect.height * 0.9f;
 			GUI.DrawTexture(rRect, this.seriousBomb_Triple_tex);
 		}
 		return false;

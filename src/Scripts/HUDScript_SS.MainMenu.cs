@@ -73,7 +73,7 @@ public partial class HUDScript_SS : HUDParentScript
 	void OnGUI()
 	{
 		switch (BaseObjectScript.mainScript.gameState) {
-		case 0:			    
+		case (int)EnumScript.GameStates.PREMENU:			    
 			{
                 if (currentMenu == 15)
                 {
@@ -85,7 +85,7 @@ public partial class HUDScript_SS : HUDParentScript
                 }
 				break;
 			}
-		case 1:
+		case (int)EnumScript.GameStates.GAME:
 			{
 				DoMainGame ();
 				break;
@@ -98,7 +98,7 @@ public partial class HUDScript_SS : HUDParentScript
             {
                 break;
             }
-		case 6:
+		case (int)EnumScript.GameStates.PAUSED:
 		case 7:
 			{
                 if (currentMenu == 15)

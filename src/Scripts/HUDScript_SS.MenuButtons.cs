@@ -646,7 +646,7 @@ public partial class HUDScript_SS : HUDParentScript
 			PlayButtonClickSound();
 			
 			SetGamePaused(false);
-			BaseObjectScript.mainScript.GoToState(0);
+			BaseObjectScript.mainScript.GoToState((int)EnumScript.GameStates.PREMENU);
 			
 			currentMenu = 19;
 			nextMenu = 2;
@@ -682,7 +682,7 @@ public partial class HUDScript_SS : HUDParentScript
         tempRect.x = groupPos.x + Screen.width * 0.075f;
         tempRect.y = Screen.width * 0.14f;
 		
-		if(endScreenTallyCount >= 11)
+		if(endScreenTallyCount >= (int)TallySection.Finished)
 		{
             endScreenButtonCounter++;
 			if((GUI.Button(tempRect, string.Empty, ButtonStyle_A) || DoPsButton(tempRect, endScreenButtonCounter)) && !IsMenuInTransition() || jumpPressedDown)
@@ -690,7 +690,7 @@ public partial class HUDScript_SS : HUDParentScript
 				PlayButtonClickSound();
 				currentMenu = 19;
 				nextMenu = 2;
-				BaseObjectScript.mainScript.GoToState(0);
+				BaseObjectScript.mainScript.GoToState((int)EnumScript.GameStates.PREMENU);
 				displayMsg = 0;
 				TitleLogo_Show(true, true);
 
@@ -705,7 +705,7 @@ public partial class HUDScript_SS : HUDParentScript
 
         int menuYPos = (int)(tempRect.y + tempRect.height * 1.3f - 0.0f);
 
-		if(endScreenTallyCount >= 11)
+		if(endScreenTallyCount >= (int)TallySection.Finished)
 		{
             endScreenButtonCounter++;
 			if(GUI.Button(tempRect, string.Empty, ButtonStyle_A) || DoPsButton(tempRect, endScreenButtonCounter))
@@ -738,7 +738,7 @@ public partial class HUDScript_SS : HUDParentScript
         tempRect.x = groupPos_B.x + Screen.width * 0.925f - tempRect.width;
         tempRect.y = Screen.width * 0.14f;
 		
-		if(endScreenTallyCount >= 11)
+		if(endScreenTallyCount >= (int)TallySection.Finished)
 		{
             endScreenButtonCounter++;
 			if((GUI.Button(tempRect, string.Empty, ButtonStyle_A) || DoPsButton(tempRect, endScreenButtonCounter)) && !IsMenuInTransition() || pausePressedDown)
@@ -759,7 +759,7 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			if(IsFullGameUnlocked() || currentLevelNum <= 14)
 			{
-				if(endScreenTallyCount >= 11)
+				if(endScreenTallyCount >= (int)TallySection.Finished)
 				{
 					int newLevelNum = currentLevelNum+1;
                     

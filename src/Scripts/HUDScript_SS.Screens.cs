@@ -260,7 +260,7 @@ public partial class HUDScript_SS : HUDParentScript {
 
 		string levelCompleteLabel = "Level Complete";
 		
-		Vector3 tempVec = (Vector3)HugeBoinkTextStyle.CalcSize(new GUIContent(levelCompleteLabel));
+		Vector3 tempVec = HugeBoinkTextStyle.CalcSize(new GUIContent(levelCompleteLabel));
 
 		tempRect.width = tempVec.x;
 		tempRect.height = tempVec.y;
@@ -699,9 +699,9 @@ public partial class HUDScript_SS : HUDParentScript {
 			
 			randomPos.y = Screen.height - randomPos.y;
 			
-			Vector3 screenPosition = BaseObjectScript.theCameraScript.titleCamGameObj.camera.ScreenToWorldPoint(randomPos);
+			Vector3 worldPosition = BaseObjectScript.theCameraScript.titleCamGameObj.camera.ScreenToWorldPoint(randomPos);
 			
-			tempFirework2.transform.position = screenPosition;
+			tempFirework2.transform.position = worldPosition;
 			
 			//color it
 			Color tempColor = Color.white;
@@ -729,7 +729,7 @@ public partial class HUDScript_SS : HUDParentScript {
 				tempColor = new Color(0.15f, 1, 1, 0.95f); //cyan
 			}
 			
-			ParticleAnimator tempAnim = tempFirework2.GetComponent<ParticleAnimator>() as ParticleAnimator;
+			ParticleAnimator tempAnim = tempFirework2.GetComponent<ParticleAnimator>();
 			
 			Color[] tempColors = tempAnim.colorAnimation;
 			tempColors[0] = tempColor;
@@ -785,7 +785,7 @@ public partial class HUDScript_SS : HUDParentScript {
 		}
 		else
 		{
-			endScreenTallyCount = (int)TallySection.JQuerySuicide - 1;
+			endScreenTallyCount = (int)TallySection.NoSuicide - 1;
 		}
 		
 		bgFadeTallyCount = 0;
@@ -798,21 +798,21 @@ public partial class HUDScript_SS : HUDParentScript {
 			
 			endScreenTallyCount++;
 			
-			if(endScreenTallyCount == (int)TallySection.JQuerySuicide)
+			if(endScreenTallyCount == (int)TallySection.NoSuicide)
 			{
 				if(!playerSuicidedThisRound)
 				{
 					awardHit = true;
 				}
 			}
-			else if(endScreenTallyCount == (int)TallySection.JQueryDamage)
+			else if(endScreenTallyCount == (int)TallySection.NoDamage)
 			{
 				if(!playerWasDamagedThisRound)
 				{
 					awardHit = true;
 				}
 			}
-			else if(endScreenTallyCount == (int)TallySection.JQueryDeath)
+			else if(endScreenTallyCount == (int)TallySection.NoDeath)
 			{
 				if(!playerDiedThisRound)
 				{

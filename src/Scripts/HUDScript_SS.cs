@@ -84,7 +84,7 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			currentMenu = 21;
 			currentButtonSet = 21;
-			BaseObjectScript.mainScript.GoToState(1);
+			BaseObjectScript.mainScript.GoToState((int)EnumScript.GameStates.GAME);
 		}
 	}
 	

@@ -151,7 +151,7 @@ public class HeadsScript_SS : BaseObjectScript
 		
 		headEnabled = true;
 		
-		if(BaseObjectScript.mainScript.gameState == 0 
+		if(BaseObjectScript.mainScript.gameState == (int)EnumScript.GameStates.PREMENU 
 			|| BaseObjectScript.theHudScript.IsOnEndScreen())
 		{
 			transform.localScale = new Vector3(1.8f, 1.8f, 1.8f);
@@ -181,7 +181,7 @@ public class HeadsScript_SS : BaseObjectScript
 			
 			Vector3 tempVelocity = BaseObjectScript.thePlayerScript.rigidbody.velocity;
 			
-			if(BaseObjectScript.mainScript.gameState == 0 
+			if(BaseObjectScript.mainScript.gameState == (int)EnumScript.GameStates.PREMENU 
 			|| BaseObjectScript.theHudScript.IsOnEndScreen())
 			{
 				tempVelocity.x += Random.Range(-4.0f, 4.0f);

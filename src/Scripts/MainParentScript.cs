@@ -3,7 +3,7 @@ using UnityEngine;
 public class MainParentScript : BaseObjectScript
 {
 	// 0 menu (the level is cleaned away), 1 game, 3/4 nothing drawn, 6 paused, 7 unpause
-	public int gameState = 0;
+	public int gameState = (int)EnumScript.GameStates.PREMENU;
 	
 	// the game's sounds by number, played through this object's AudioSource
 	public AudioClip[] soundClips;
@@ -26,7 +26,7 @@ public class MainParentScript : BaseObjectScript
 	
 	void Update()
 	{
-		if(gameState == 1)
+		if(gameState == (int)EnumScript.GameStates.GAME)
 		{
 			Time.timeScale = BaseObjectScript.thePlayerScript.ComputeTimeScale();
 		}
@@ -46,22 +46,22 @@ public class MainParentScript : BaseObjectScript
 	{
 		switch(newState)
 		{
-		case 0:
-			gameState = 0;
+		case (int)EnumScript.GameStates.PREMENU:
+			gameState = (int)EnumScript.GameStates.PREMENU;
 			Time.timeScale = 1;
 			BaseObjectScript.thePlayerScript.CleanGame();
 			break;
-		case 1:
-			gameState = 1;
+		case (int)EnumScript.GameStates.GAME:
+			gameState = (int)EnumScript.GameStates.GAME;
 			Time.timeScale = 1;
 			StartNewGame();
 			break;
-		case 6:
-			gameState = 6;
+		case (int)EnumScript.GameStates.PAUSED:
+			gameState = (int)EnumScript.GameStates.PAUSED;
 			Time.timeScale = 0;
 			break;
 		case 7:
-			gameState = 1;
+			gameState = (int)EnumScript.GameStates.GAME;
 			Time.timeScale = 1;
 			break;
 		default:
@@ -73,7 +73,7 @@ public class MainParentScript : BaseObjectScript
 	
 	public bool IsGamePaused()
 	{
-		return gameState == 6;
+		return gameState == (int)EnumScript.GameStates.PAUSED;
 	}
 	
 	protected virtual void StartNewGame()

@@ -54,7 +54,7 @@ public class ObstacleScript_SS : ObstacleParentScript {
 			if (isRock) {
 				BaseObjectScript.thePlayerScript.AddSmashPoints( myPointVal, transform.position );
 	
-				if (BaseObjectScript.theHudScript.GetCurrentScoringType() == 15) {
+				if (BaseObjectScript.theHudScript.GetCurrentScoringType() == (int)ScoringType.SmashScoring) {
 					BaseObjectScript.thePlayerScript.IncrementObjectiveCounter();
 				}
 					

@@ -35,7 +35,7 @@ public class PlayerScript_SS : PlayerParentScript
 	private int cleanDist = 15;
 	// variables
 	private int isJumpPressed = 0;
-	private int isMeatPressed = 0;
+	private int isKamikazePressed = 0;
 	private float jumpMeter = 0f;
 	private float speedFraction = 0f;
 	private float inAirTimer = 0f;
@@ -312,7 +312,7 @@ public class PlayerScript_SS : PlayerParentScript
 	}
 	public float GetScoreModifier()
 	{
-		return statModifiers[4];
+		return statModifiers[(int)(EnumScript.Stats.SCORE)];
 	}
 	public int GetStatPoints()
 	{
@@ -369,7 +369,7 @@ public class PlayerScript_SS : PlayerParentScript
 		comboTimeMax = 3.5f + (statLevels[(int)(EnumScript.Stats.COMBO)] * 0.18f);
 		// overall score modifier
 		int numBonusesAchieved = BaseObjectScript.theHudScript.GetNumBonusesAchieved() + BaseObjectScript.theHudScript.GetNumPerfectBonusesAchieved();
-		statModifiers[4] = 1f + (numBonusesAchieved * 0.2f);
+		statModifiers[(int)(EnumScript.Stats.SCORE)] = 1f + (numBonusesAchieved * 0.2f);
 	}
 	public void AwardStatPoints(int amount, int awardType)
 	{
@@ -479,9 +479,9 @@ public class PlayerScript_SS : PlayerParentScript
 	}
 	public float ComputeTimeScale()
 	{
-		float rageTime = ComputeRageTimeScale();
-		float happyEndingTime = ComputeHappyEndingTimeScale();
-		return (rageTime < happyEndingTime) ? rageTime : happyEndingTime;
+		float rageTimeScale = ComputeRageTimeScale();
+		float happyEndingTimeScale = ComputeHappyEndingTimeScale();
+		return (rageTimeScale < happyEndingTimeScale) ? rageTimeScale : happyEndingTimeScale;
 	}
 	public int GetCastleNum()
 	{
@@ -590,8 +590,8 @@ public class PlayerScript_SS : PlayerParentScript
 			if (isJumpPressed == (int)(INPUT.NEWLYDOWN)) {
 				isJumpPressed = (int)(INPUT.NONE);
 			}
-			if (isMeatPressed == (int)(INPUT.NEWLYDOWN)) {
-				isMeatPressed = (int)(INPUT.NONE);
+			if (isKamikazePressed == (int)(INPUT.NEWLYDOWN)) {
+				isKamikazePressed = (int)(INPUT.NONE);
 			}
 
 			// touch screen
@@ -618,13 +618,13 @@ public class PlayerScript_SS : PlayerParentScript
 					// right
 					if (touch.position.y < (Screen.height * 0.75f)) {
 						if (touch.phase == TouchPhase.Began || (!rightScreenIsBeingTouched && touch.phase == TouchPhase.Moved)) {
-							isMeatPressed = (int)(INPUT.NEWLYDOWN);
+							isKamikazePressed = (int)(INPUT.NEWLYDOWN);
 						}
 						else if (touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
-							isMeatPressed = (int)(INPUT.HELD);
+							isKamikazePressed = (int)(INPUT.HELD);
 						}
 						else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled) {
-							isMeatPressed = (int)(INPUT.NEWLYUP);
+							isKamikazePressed = (int)(INPUT.NEWLYUP);
 						}
 						rightCurrentlyTouched = true;
 						continue;
@@ -663,17 +663,17 @@ public class PlayerScript_SS : PlayerParentScript
 				// kamikaze
 				if (Input.GetKeyDown(KeyCode.LeftArrow) || Input.GetKeyDown(KeyCode.JoystickButton0) || 
 					Input.GetKeyDown(KeyCode.RightArrow) || Input.GetKeyDown(KeyCode.JoystickButton2)) {
-					isMeatPressed = (int)(INPUT.NEWLYDOWN);
+					isKamikazePressed = (int)(INPUT.NEWLYDOWN);
 					rightCurrentlyTouched = true;
 				}
 				else if (Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.JoystickButton0) || 
 						Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.JoystickButton2)) {
-					isMeatPressed = (int)(INPUT.HELD);
+					isKamikazePressed = (int)(INPUT.HELD);
 					rightCurrentlyTouched = true;
 				}
 				else if (Input.GetKeyUp(KeyCode.LeftArrow) || Input.GetKeyUp(KeyCode.JoystickButton0) || 
 						Input.GetKeyUp(KeyCode.RightArrow) || Input.GetKeyUp(KeyCode.JoystickButton2)) {
-					isMeatPressed = (int)(INPUT.NEWLYUP);
+					isKamikazePressed = (int)(INPUT.NEWLYUP);
 					rightCurrentlyTouched = true;
 				}
 			}
@@ -1522,7 +1522,7 @@ public class PlayerScript_SS : PlayerParentScript
 		justDamagedTime = 0f;
 		jumpMeter = 0f;
 		isJumpPressed = (int)(INPUT.NONE);
-		isMeatPressed = (int)(INPUT.NONE);
+		isKamikazePressed = (int)(INPUT.NONE);
 		endLevelTimer = 99999;
 		endLevelTimerMax = 99999;
 		numGrenadesHitSam = 0;
@@ -1777,7 +1777,7 @@ public class PlayerScript_SS : PlayerParentScript
 			amount = 0;
 		}
 		else {
-			amount = (int)(amount * GetComboMultiplier() * statModifiers[4]);
+			amount = (int)(amount * GetComboMultiplier() * statModifiers[(int)(EnumScript.Stats.SCORE)]);
 		}
 		return amount;
 	}

@@ -147,7 +147,7 @@ public class PuntableScript_SS : BaseObjectScript {
 
     private void GivePlayerPoints () {
         thePlayerScript.AddPuntablePoints( 5 + numPlayerTouches, transform.position );
-        if ( theHudScript.GetCurrentScoringType() == 16 ) {
+        if ( theHudScript.GetCurrentScoringType() == (int)ScoringType.PuntCalibrationScoring ) {
             thePlayerScript.IncrementObjectiveCounter();
         }
     } //end GivePlayerPoints()

@@ -687,7 +687,7 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 
 	public void SetCastleDistance(int castleDist){
 		if(castleDist < 0){
-			castleDistance = (float)9999999f;
+			castleDistance = 9999999f;
 		} else{
 			castleDistance = (float)castleDist;
 		}
@@ -849,26 +849,26 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 				AddTerrainInfoToList(8, 14, new Vector2(0,0));
 				ResetSpikesCounter();
 				
-				xOffset = (float)UnityEngine.Random.Range(1.1f, 2.1f);
+				xOffset = UnityEngine.Random.Range(1.1f, 2.1f);
 				xOffset = Mathf.Round(xOffset);
-				yOffset = (float)UnityEngine.Random.Range(-4.2f, -2.5f);
+				yOffset = UnityEngine.Random.Range(-4.2f, -2.5f);
 				yOffset = Mathf.Round(yOffset);
 					
 				AddTerrainInfoToList(6, 1, new Vector2(xOffset, yOffset));
 				AddTerrainInfoToList(8, 14, new Vector2(0,0));
 				
-				xOffset = (float)UnityEngine.Random.Range(1.1f, 2.1f);
+				xOffset = UnityEngine.Random.Range(1.1f, 2.1f);
 				xOffset = Mathf.Round(xOffset);
-				yOffset = (float)UnityEngine.Random.Range(-yOffset, 4.3f);
+				yOffset = UnityEngine.Random.Range(-yOffset, 4.3f);
 				yOffset = Mathf.Round(yOffset);
 					
 				AddTerrainInfoToList(6, 14, new Vector2(xOffset, yOffset));
 			} else if(randVal < gapUpChance && (newSpawnPos.y < MAX_HEIGHT)){
 				AddTerrainInfoToList(8, 14, new Vector2(0,0));
 					
-				xOffset = (float)UnityEngine.Random.Range(3f, 6f);
+				xOffset = UnityEngine.Random.Range(3f, 6f);
 				xOffset = Mathf.Round(xOffset);
-				yOffset = (float)UnityEngine.Random.Range(2.2f, 3.3f);
+				yOffset = UnityEngine.Random.Range(2.2f, 3.3f);
 				yOffset = Mathf.Round(yOffset);
 					
 				AddTerrainInfoToList(6, 14, new Vector2(xOffset, yOffset));
@@ -876,9 +876,9 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 					
 				AddTerrainInfoToList(8, 14, new Vector2(0,0));
 				
-				xOffset = (float)UnityEngine.Random.Range(3f, 7f);
+				xOffset = UnityEngine.Random.Range(3f, 7f);
 				xOffset = Mathf.Round(xOffset);
-				yOffset = (float)UnityEngine.Random.Range(-4.2f, -2.2f);
+				yOffset = UnityEngine.Random.Range(-4.2f, -2.2f);
 				yOffset = Mathf.Round(yOffset);
 					
 				AddTerrainInfoToList(6, 14, new Vector2(xOffset, yOffset));
@@ -886,15 +886,15 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 				
 				AddTerrainInfoToList(8, 14, new Vector2(0,0));
 				
-				float pos = thePlayerScript.GetForwardSpeedMin()/thePlayerScript.GetForwardSpeedMax();
+				float speedRatio = thePlayerScript.GetForwardSpeedMin()/thePlayerScript.GetForwardSpeedMax();
 				
-				xOffset = (float)UnityEngine.Random.Range(10f, 20f) * pos;
+				xOffset = UnityEngine.Random.Range(10f, 20f) * speedRatio;
 				
 				if(xOffset < 8.5){
-					yOffset = (float)UnityEngine.Random.Range(0.90f, 2.40f);
+					yOffset = UnityEngine.Random.Range(0.90f, 2.40f);
 					yOffset = Mathf.Round(yOffset);
 				} else if(xOffset < 10){
-					yOffset = (float)UnityEngine.Random.Range(1.2f, 3.20f);
+					yOffset = UnityEngine.Random.Range(1.2f, 3.20f);
 					yOffset = Mathf.Round(yOffset);
 				}
 				
@@ -934,14 +934,14 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 
 	protected bool SpawnTerrain(int num, Vector3 pos, float xExtraDist, bool spawnObjects){
 
-		int num2 = (num >= 0) ? num : 0;
-		headObj = WarpAvailableTerrainPiece(num2, pos);
+		int terrainNum = (num >= 0) ? num : 0;
+		headObj = WarpAvailableTerrainPiece(terrainNum, pos);
 		if(!headObj){
-			Debug.LogError ("WarpAvailableTerrainPiece FAILED, spawning new piece: " + num2);
-			headObj = SpawnObject(terrainList[num2], pos);
+			Debug.LogError ("WarpAvailableTerrainPiece FAILED, spawning new piece: " + terrainNum);
+			headObj = SpawnObject(terrainList[terrainNum], pos);
 		}
 		
-		lastTerrainSpawned = num2;
+		lastTerrainSpawned = terrainNum;
 		if(headObj){
 			if(spawnObjects && num == 8){
 				SpawnRandomBush(pos);

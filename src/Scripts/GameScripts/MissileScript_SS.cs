@@ -268,7 +268,7 @@ public class MissileScript_SS : BaseObjectScript
 	private void GivePlayerPoints()
 	{
 		thePlayerScript.AddMissilePoints(25, transform.position);
-		if (theHudScript.GetCurrentScoringType() == 12)
+		if (theHudScript.GetCurrentScoringType() == (int)ScoringType.MissileCalibrationScoring)
 			thePlayerScript.IncrementObjectiveCounter();
 	}
 	
@@ -318,13 +318,13 @@ public class MissileScript_SS : BaseObjectScript
 		}
 		else if (other.tag == "Puntable")
 		{
-			PuntableScript_SS os = other.GetComponent<PuntableScript_SS>();
-			if (os != null && os.GetNumPlayerTouches() > 0)
+			PuntableScript_SS ps = other.GetComponent<PuntableScript_SS>();
+			if (ps != null && ps.GetNumPlayerTouches() > 0)
 			{
 				thePlayerScript.IncrementFrogsHitMissilesNum();
 				GivePlayerPoints();
 				Explode();
-				os.MissileHitMe();
+				ps.MissileHitMe();
 			}		
 		}
 		else if (other.tag == "Terrain" || other.tag == "TerrainDeath")

@@ -179,8 +179,7 @@ public class ObjectsController_SS : BaseObjectScript
 	
 	private void ResetPuntableTimer()
 	{
-		float maxSpawnWithDifficulty = maxPuntableSpawnTime;
-		puntableSpawnTime = maxSpawnWithDifficulty;
+		puntableSpawnTime = maxPuntableSpawnTime;
 	}
 	
 	
@@ -247,11 +246,11 @@ public class ObjectsController_SS : BaseObjectScript
 				{
 					if (puntableScripts != null)
 					{
-						foreach (PuntableScript_SS bs in puntableScripts)
+						foreach (PuntableScript_SS ps in puntableScripts)
 						{
-							if (bs != null)
+							if (ps != null)
 							{
-								if (!bs.gameObject.active)
+								if (!ps.gameObject.active)
 								{
 									puntableSpawnTime -= Time.deltaTime;
 									break;
@@ -427,9 +426,9 @@ public class ObjectsController_SS : BaseObjectScript
 				{
 					if (Random.value < redBombChance)
 					{
-						bs.SetBombType(1);//red
+						bs.SetBombType((int)BombEnum.RED);//red
 					}
-					else bs.SetBombType(0);
+					else bs.SetBombType((int)BombEnum.WHITE);
 					
 					Vector3 spawnPos =
 						thePlayerScript.transform.position + new Vector3 (Random.Range(35,37), Random.Range (bombSpawnHeightMin, bombSpawnHeightMax), 0);
@@ -518,9 +517,9 @@ public class ObjectsController_SS : BaseObjectScript
 				{
 					if (Random.value < samRedGrenadeChance)
 					{
-						bs.SetBombType(2);//red
+						bs.SetBombType((int)BombEnum.MISSILE_RED);//red
 					}
-					else bs.SetBombType(3);//green
+					else bs.SetBombType((int)BombEnum.MISSILE_GREEN);//green
 					
 					Vector3 spawnPos =
 						new Vector3 (theSamScript.missileMarker.transform.position.x, 
@@ -545,9 +544,9 @@ public class ObjectsController_SS : BaseObjectScript
 				{
 					if (Random.value < samRedBombChance)
 					{
-						bs.SetBombType(1);//red
+						bs.SetBombType((int)BombEnum.RED);//red
 					}
-					else bs.SetBombType(0);
+					else bs.SetBombType((int)BombEnum.WHITE);
 					bs.AttachToSam(theSamScript.bombMarker.transform);
 					
 					return true;
@@ -675,8 +674,8 @@ public class ObjectsController_SS : BaseObjectScript
 		for (int i = 0; i < theRandomGeneratorScript.GetNumPuntablesToSpawn(); i ++)
 		{
 			spawnPos = new Vector3 (spawnPos.x+2, spawnPos.y+2, spawnPos.z);
-			GameObject theBomb = theRandomGeneratorScript.SpawnObject (puntablePrefab, spawnPos);
-			puntableScripts[i] = theBomb.GetComponent<PuntableScript_SS>();
+			GameObject thePuntable = theRandomGeneratorScript.SpawnObject (puntablePrefab, spawnPos);
+			puntableScripts[i] = thePuntable.GetComponent<PuntableScript_SS>();
 			
 			if (!puntableScripts[i] || !puntableScripts[i].gameObject)
 			{
