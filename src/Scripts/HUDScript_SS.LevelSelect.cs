@@ -49,8 +49,8 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.tempRect.width = this.levelButtonSize.x * 1.7f;
 		this.tempRect.height = this.levelButtonSize.y * 1.3f;
-		this.tempRect.x = this.groupPos.x + (float)Screen.width * 0.09375f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.1f;
+		this.tempRect.x = this.groupPos.x + Screen.width * 0.09375f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.1f;
 		buttonCounter = 21;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition())
 		{
@@ -104,8 +104,8 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.tempRect.width = this.levelButtonSize.x * 1.7f;
 		this.tempRect.height = this.levelButtonSize.y * 1.3f;
-		this.tempRect.x = this.groupPos_B.x + (float)Screen.width * 0.09375f + this.tempRect.width * 1.3f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.1f;
+		this.tempRect.x = this.groupPos_B.x + Screen.width * 0.09375f + this.tempRect.width * 1.3f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.1f;
 		buttonCounter = 22;
 		levelNum = 21;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition() && PlayerPrefs.GetInt("level" + 21) != 0)
@@ -186,8 +186,8 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.tempRect.width = this.levelButtonSize.x * 1.7f;
 		this.tempRect.height = this.levelButtonSize.y * 1.3f;
-		this.tempRect.x = this.groupPos.x + (float)Screen.width * 0.09375f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.1f;
+		this.tempRect.x = this.groupPos.x + Screen.width * 0.09375f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.1f;
 		buttonCounter = 21;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition())
 		{
@@ -241,8 +241,8 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.tempRect.width = this.levelButtonSize.x * 1.7f;
 		this.tempRect.height = this.levelButtonSize.y * 1.3f;
-		this.tempRect.x = this.groupPos_B.x + (float)Screen.width * 0.09375f + this.tempRect.width * 1.3f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.1f;
+		this.tempRect.x = this.groupPos_B.x + Screen.width * 0.09375f + this.tempRect.width * 1.3f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.1f;
 		buttonCounter = 22;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition())
 		{
@@ -268,7 +268,7 @@ public partial class HUDScript_SS : HUDParentScript
 		GUI.BeginGroup(this.groupPos);
 		this.tempRect.width = this.buttonSize.x;
 		this.tempRect.height = this.buttonSize.y;
-		this.tempRect.x = this.groupPos.x + this.screenWidthMod * 0.5f - (this.buttonSize.x + (float)this.spacing) * 1f;
+		this.tempRect.x = this.groupPos.x + this.screenWidthMod * 0.5f - (this.buttonSize.x + this.spacing) * 1f;
 		this.tempRect.y = this.screenHeightMod * 0.3f;
 		levelNum = 42;
 		buttonCounter++;
@@ -280,7 +280,7 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			this.DrawButtonText(this.tempRect, "Complete\nChaos", false);
 		}
-		this.tempRect.x += this.buttonSize.x + (float)this.spacing;
+		this.tempRect.x += this.buttonSize.x + this.spacing;
 		levelNum = 43;
 		buttonCounter++;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition() && PlayerPrefs.GetInt("level" + levelNum) != 0)
@@ -293,7 +293,7 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		GUI.EndGroup();
 		GUI.BeginGroup(this.groupPos_B);
-		this.tempRect.x = this.groupPos_B.x + this.screenWidthMod * 0.5f - (this.buttonSize.x + (float)this.spacing) * 1.5f;
+		this.tempRect.x = this.groupPos_B.x + this.screenWidthMod * 0.5f - (this.buttonSize.x + this.spacing) * 1.5f;
 		this.tempRect.y += this.tempRect.height * 1.1f;
 		levelNum = 44;
 		buttonCounter++;
@@ -318,7 +318,7 @@ public partial class HUDScript_SS : HUDParentScript
 	{
 		int buttonCounter = 0;
 		GUI.color = new Color(0f, 0f, 0f, 0.9f);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.blackSquare_tex);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.blackSquare_tex);
 		GUI.color = Color.white;
 		this.tempRect.width = this.buttonSize.x;
 		this.tempRect.height = this.buttonSize.y;
@@ -332,17 +332,17 @@ public partial class HUDScript_SS : HUDParentScript
 			this.jumpPressedDown = false;
 		}
 		this.DrawButtonText(this.tempRect, "Quit\nGame", false);
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 1.5f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 1.5f;
 		buttonCounter++;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter) || this.isCirclePressed) && !this.IsMenuInTransition())
 		{
 			this.CloseQuitMenu();
 		}
 		this.DrawButtonText(this.tempRect, "Return\nTo\nGame", false);
-		this.tempRect.width = (float)Screen.width * 0.75f;
-		this.tempRect.height = (float)Screen.width * 0.35f;
-		this.tempRect.x = ((float)Screen.width - this.tempRect.width) * 0.5f;
-		this.tempRect.y = (float)Screen.height * 0.5f;
+		this.tempRect.width = Screen.width * 0.75f;
+		this.tempRect.height = Screen.width * 0.35f;
+		this.tempRect.x = (Screen.width - this.tempRect.width) * 0.5f;
+		this.tempRect.y = Screen.height * 0.5f;
 		float pulse = Mathf.Clamp(this.colorPulsePercent, 0.3f, 0.5f);
 		GUI.color = new Color(1f, pulse, pulse, 1f);
 		GUI.Label(this.tempRect, "Are you sure you don't want to\nblow up Sam right now?", this.RegularButtonTextStyle);
@@ -353,12 +353,12 @@ public partial class HUDScript_SS : HUDParentScript
 	{
 		int buttonCounter = 0;
 		GUI.color = new Color(0f, 0f, 0f, 0.9f);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.blackSquare_tex);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.blackSquare_tex);
 		GUI.color = Color.white;
 		this.tempRect.width = this.buttonSize.x;
 		this.tempRect.height = this.buttonSize.y;
 		this.tempRect.x = this.tempRect.width * 0.8f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.5f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.5f;
 		buttonCounter++;
 		if (((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition()) || this.jumpPressedDown)
 		{
@@ -366,7 +366,7 @@ public partial class HUDScript_SS : HUDParentScript
 			Application.OpenURL("http://fullgame.example/buy");
 		}
 		this.DrawButtonText(this.tempRect, "Buy\nFull\nGame", false);
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 1.8f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 1.8f;
 		buttonCounter++;
 		if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter) || this.isCirclePressed) && !this.IsMenuInTransition())
 		{
@@ -376,7 +376,7 @@ public partial class HUDScript_SS : HUDParentScript
 		this.DrawButtonText(this.tempRect, "Unlock\nFor\nFree", false);
 		this.tempRect.width = this.levelButtonSize.x;
 		this.tempRect.height = this.levelButtonSize.y;
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 2f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 2f;
 		this.tempRect.y = 5f;
 		buttonCounter++;
 		if (((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition()) || this.jumpPressedDown)
@@ -385,10 +385,10 @@ public partial class HUDScript_SS : HUDParentScript
 			this.showGetFullGame = false;
 		}
 		this.DrawButtonText(this.tempRect, "Back", false);
-		this.tempRect.width = (float)Screen.width * 0.75f;
-		this.tempRect.height = (float)Screen.width * 0.35f;
-		this.tempRect.x = ((float)Screen.width - this.tempRect.width) * 0.5f;
-		this.tempRect.y = (float)Screen.height * 0.2f;
+		this.tempRect.width = Screen.width * 0.75f;
+		this.tempRect.height = Screen.width * 0.35f;
+		this.tempRect.x = (Screen.width - this.tempRect.width) * 0.5f;
+		this.tempRect.y = Screen.height * 0.2f;
 		float pulse = Mathf.Clamp(this.colorPulsePercent, 0.3f, 0.5f);
 		GUI.color = new Color(1f, 1f, pulse, 1f);
 		GUI.Label(this.tempRect, "To get the full game you can either\nbuy it or unlock it for Free", this.RegularButtonTextStyle);
@@ -399,13 +399,13 @@ public partial class HUDScript_SS : HUDParentScript
 	{
 		int buttonCounter = 0;
 		GUI.color = new Color(0f, 0f, 0f, 0.9f);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.blackSquare_tex);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.blackSquare_tex);
 		GUI.color = Color.white;
 		this.tempRect.width = this.buttonSize.x;
 		this.tempRect.height = this.buttonSize.y;
 		this.tempRect.x = this.tempRect.width * 0.5f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.5f;
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 1.5f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.5f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 1.5f;
 		buttonCounter++;
 		if (this.currentTapPoints >= this.fullGamePrice_tapJoyPoints)
 		{
@@ -418,7 +418,7 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.tempRect.width = this.levelButtonSize.x;
 		this.tempRect.height = this.levelButtonSize.y;
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 2f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 2f;
 		this.tempRect.y = 5f;
 		buttonCounter++;
 		if (((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition()) || this.jumpPressedDown)
@@ -428,10 +428,10 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		this.DrawButtonText(this.tempRect, "Back", false);
 		this.DrawCurrentTapjoyPoints();
-		this.tempRect.width = (float)Screen.width * 0.75f;
-		this.tempRect.height = (float)Screen.width * 0.35f;
-		this.tempRect.x = ((float)Screen.width - this.tempRect.width) * 0.5f;
-		this.tempRect.y = (float)Screen.height * 0.2f;
+		this.tempRect.width = Screen.width * 0.75f;
+		this.tempRect.height = Screen.width * 0.35f;
+		this.tempRect.x = (Screen.width - this.tempRect.width) * 0.5f;
+		this.tempRect.y = Screen.height * 0.2f;
 		float pulse = Mathf.Clamp(this.colorPulsePercent, 0.3f, 0.5f);
 		GUI.color = new Color(1f, pulse, pulse, 1f);
 		if (this.currentTapPoints >= this.fullGamePrice_tapJoyPoints)
@@ -449,12 +449,12 @@ public partial class HUDScript_SS : HUDParentScript
 	{
 		int buttonCounter = 0;
 		GUI.color = new Color(0f, 0f, 0f, 0.93f);
-		GUI.DrawTexture(new Rect(0f, 0f, (float)Screen.width, (float)Screen.height), this.blackSquare_tex);
+		GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), this.blackSquare_tex);
 		GUI.color = Color.white;
 		this.tempRect.width = this.buttonSize.x;
 		this.tempRect.height = this.buttonSize.y;
-		this.tempRect.x = (float)Screen.width - this.tempRect.width * 1.1f;
-		this.tempRect.y = (float)Screen.height - this.tempRect.height * 1.3f;
+		this.tempRect.x = Screen.width - this.tempRect.width * 1.1f;
+		this.tempRect.y = Screen.height - this.tempRect.height * 1.3f;
 		buttonCounter++;
 		if (((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition()) || this.jumpPressedDown)
 		{
@@ -466,8 +466,8 @@ public partial class HUDScript_SS : HUDParentScript
 		Vector2 textSize = this.RegularButtonTextStyle.CalcSize(new GUIContent(unlockMessage));
 		this.tempRect.width = textSize.x;
 		this.tempRect.height = textSize.y;
-		this.tempRect.x = ((float)Screen.width - this.tempRect.width) * 0.5f;
-		this.tempRect.y = (float)Screen.height * 0.3f;
+		this.tempRect.x = (Screen.width - this.tempRect.width) * 0.5f;
+		this.tempRect.y = Screen.height * 0.3f;
 		float pulse = Mathf.Clamp(this.colorPulsePercent, 0.7f, 1f);
 		GUI.color = new Color(0.5f, pulse, pulse, 1f);
 		GUI.Label(this.tempRect, unlockMessage, this.RegularButtonTextStyle);
@@ -487,7 +487,7 @@ public partial class HUDScript_SS : HUDParentScript
 			{
 				if (this.helpMenu >= 3)
 				{
-					this.tempRect.x += this.levelButtonSize.x + (float)this.spacing;
+					this.tempRect.x += this.levelButtonSize.x + this.spacing;
 					buttonCounter++;
 					if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter) || this.isCirclePressed) && !this.IsMenuInTransition())
 					{
@@ -503,7 +503,7 @@ public partial class HUDScript_SS : HUDParentScript
 				}
 				else
 				{
-					this.tempRect.x += this.levelButtonSize.x + (float)this.spacing;
+					this.tempRect.x += this.levelButtonSize.x + this.spacing;
 					buttonCounter++;
 					if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition())
 					{
@@ -525,7 +525,7 @@ public partial class HUDScript_SS : HUDParentScript
 					}
 					this.DrawButtonText(this.tempRect, "Prev", false);
 				}
-				this.tempRect.x += this.levelButtonSize.x + (float)this.spacing;
+				this.tempRect.x += this.levelButtonSize.x + this.spacing;
 				buttonCounter++;
 				if ((GUI.Button(this.tempRect, string.Empty, this.ButtonStyle_A) || this.DoPsButton(this.tempRect, buttonCounter) || this.isCirclePressed) && !this.IsMenuInTransition())
 				{
@@ -544,7 +544,7 @@ public partial class HUDScript_SS : HUDParentScript
 					}
 				}
 				this.DrawButtonText(this.tempRect, "Exit", false);
-				this.tempRect.x += this.levelButtonSize.x + (float)this.spacing;
+				this.tempRect.x += this.levelButtonSize.x + this.spacing;
 				if (this.helpMenu < 7)
 				{
 					buttonCounter++;
@@ -561,8 +561,8 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			this.tempRect.x = 0f;
 			this.tempRect.y = 0f;
-			this.tempRect.width = (float)Screen.width;
-			this.tempRect.height = (float)Screen.height;
+			this.tempRect.width = Screen.width;
+			this.tempRect.height = Screen.height;
 			buttonCounter++;
 			if ((GUI.Button(this.tempRect, string.Empty, this.blankStyle) || this.DoPsButton(this.tempRect, buttonCounter)) && !this.IsMenuInTransition())
 			{
@@ -606,7 +606,7 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		if (PlayerPrefs.GetInt("level" + levelNum) == 1)
 		{
-			rRect.width = (float)Screen.width * 0.08f;
+			rRect.width = Screen.width * 0.08f;
 			rRect.height = rRect.width;
 			rRect.x += buttonSize * 0.85f - rRect.width * 0.6f;
 			rRect.y -= 2f;
@@ -615,7 +615,7 @@ public partial class HUDScript_SS : HUDParentScript
 		else if (PlayerPrefs.GetInt("level" + levelNum) == 4)
 		{
 			float height = rRect.height;
-			rRect.width = (float)Screen.width * 0.055f;
+			rRect.width = Screen.width * 0.055f;
 			rRect.height = rRect.width;
 			rRect.x += rRect.width * 0.1f;
 			rRect.y += height - rRect.height * 0.9f;
@@ -624,7 +624,7 @@ public partial class HUDScript_SS : HUDParentScript
 		else if (PlayerPrefs.GetInt("level" + levelNum) == 5)
 		{
 			float height = rRect.height;
-			rRect.width = (float)Screen.width * 0.067f;
+			rRect.width = Screen.width * 0.067f;
 			rRect.height = rRect.width;
 			rRect.x += rRect.width * 0.1f;
 			rRect.y += height - rRect.height * 0.9f;
@@ -637,7 +637,7 @@ public partial class HUDScript_SS : HUDParentScript
 	{
 		if (PlayerPrefs.GetInt("level" + 42) == 1 || PlayerPrefs.GetInt("level" + 43) == 1 || PlayerPrefs.GetInt("level" + 44) == 1 || PlayerPrefs.GetInt("level" + 46) == 1 || PlayerPrefs.GetInt("level" + 47) == 1)
 		{
-			rRect.width = (float)Screen.width * 0.09375f;
+			rRect.width = Screen.width * 0.09375f;
 			rRect.height = rRect.width;
 			rRect.x += buttonSize * 0.75f - rRect.width * 0.5f;
 			rRect.y += 4f;
@@ -652,7 +652,7 @@ public partial class HUDScript_SS : HUDParentScript
 		this.tempRect.height = this.tempRect.width;
 		Vector3 screenPoint = BaseObjectScript.theCameraScript.titleCamGameObj.camera.WorldToScreenPoint(this.moreGamesButtonMarker.transform.position);
 		this.tempRect.x = screenPoint.x;
-		this.tempRect.y = (float)Screen.height - screenPoint.y;
+		this.tempRect.y = Screen.height - screenPoint.y;
 		if (GUI.Button(this.tempRect, this.openFeint_tex, this.blankStyle) || this.DoPsButton(this.tempRect, buttonCounter))
 		{
 			if (!this.IsMenuInTransition())
@@ -664,16 +664,16 @@ public partial class HUDScript_SS : HUDParentScript
 
 	private void DrawAudioButtons(bool drawInLowerLeft)
 	{
-		this.tempRect.width = (float)Screen.width * 0.1f;
+		this.tempRect.width = Screen.width * 0.1f;
 		this.tempRect.height = this.tempRect.width;
 		if (drawInLowerLeft)
 		{
 			this.tempRect.x = 10f;
-			this.tempRect.y = (float)Screen.height - this.tempRect.height;
+			this.tempRect.y = Screen.height - this.tempRect.height;
 		}
 		else
 		{
-			this.tempRect.x = (float)Screen.width * 0.5f - this.tempRect.width * 1.2f;
+			this.tempRect.x = Screen.width * 0.5f - this.tempRect.width * 1.2f;
 			this.tempRect.y = 1f;
 		}
 		if (BaseObjectScript.mainScript.GetMusicEnabled())
@@ -696,8 +696,8 @@ public partial class HUDScript_SS : HUDParentScript
 		}
 		if (drawInLowerLeft)
 		{
-			this.tempRect.x = (float)Screen.width * 0.1458f;
-			this.tempRect.y = (float)Screen.height - this.tempRect.height;
+			this.tempRect.x = Screen.width * 0.1458f;
+			this.tempRect.y = Screen.height - this.tempRect.height;
 		}
 		else
 		{

@@ -8,8 +8,8 @@ public partial class HUDScript_SS : HUDParentScript
 		
 		GUI.BeginGroup(groupPos);
 		
-		tempRect.x = groupPos.x + ((float)Screen.width * 0.05f);
-        tempRect.y = (float)Screen.width * 0.30f;
+		tempRect.x = groupPos.x + (Screen.width * 0.05f);
+        tempRect.y = Screen.width * 0.30f;
 		tempRect.width = buttonSize.x * 0.9f;
 		tempRect.height = buttonSize.y * 0.9f;
 
@@ -48,8 +48,8 @@ public partial class HUDScript_SS : HUDParentScript
 		
 		GUI.BeginGroup(groupPos_B);
 		
-		tempRect.x = groupPos_B.x + ((float)Screen.width * 0.68f);
-		tempRect.y = (float)Screen.width * 0.1f;
+		tempRect.x = groupPos_B.x + (Screen.width * 0.68f);
+		tempRect.y = Screen.width * 0.1f;
 		tempRect.width = buttonSize.x * 1.05f;
 		tempRect.height = buttonSize.y;
 
@@ -216,7 +216,7 @@ public partial class HUDScript_SS : HUDParentScript
 		{
 			tempRect.width = buttonSize.x * 0.7f;
 			tempRect.height = buttonSize.y * 0.6f;
-			tempRect.x = groupPos.x + ((float)Screen.width - tempRect.width) * 0.5f;
+			tempRect.x = groupPos.x + (Screen.width - tempRect.width) * 0.5f;
 			tempRect.y = Screen.height * 0.65f;
 
             buttonCounter++;
@@ -468,8 +468,7 @@ public partial class HUDScript_SS : HUDParentScript
         if(currentButtonSet == 16)
         {
             string modString = "Score Modifier: " + decimal.Round((decimal)BaseObjectScript.thePlayerScript.GetScoreModifier(), 1) + "x";
-            Vector2 stringSize = new Vector2(0.0f, 0.0f);
-            stringSize = MediumTextStyle.CalcSize(new GUIContent(modString));
+            Vector2 stringSize = MediumTextStyle.CalcSize(new GUIContent(modString));
             tempRect.width = stringSize.x;
             tempRect.height = stringSize.y;
             tempRect.x = Screen.width - tempRect.width * 1.4f;
@@ -480,7 +479,7 @@ public partial class HUDScript_SS : HUDParentScript
         {
             tempRect.width = buttonSize.x * 1.25f;
             tempRect.height = buttonSize.y;
-            tempRect.x = groupPos.x + ((float)Screen.width - tempRect.width) * 0.6f;
+            tempRect.x = groupPos.x + (Screen.width - tempRect.width) * 0.6f;
             tempRect.y = Screen.height - tempRect.height * 1.1f;
 
             GUI.color = button_shadow_color;
@@ -565,7 +564,7 @@ public partial class HUDScript_SS : HUDParentScript
 		
 		tempRect.width = buttonSize.x;
 		tempRect.height = buttonSize.y;
-		tempRect.x = groupPos.x + ((float)Screen.width - tempRect.width) * 0.5f - tempRect.width * 1.15f;
+		tempRect.x = groupPos.x + (Screen.width - tempRect.width) * 0.5f - tempRect.width * 1.15f;
 		tempRect.y = (Screen.height * 0.35f);
 
         buttonCounter++;
@@ -618,7 +617,7 @@ public partial class HUDScript_SS : HUDParentScript
 		
 		tempRect.width = buttonSize.x;
 		tempRect.height = buttonSize.y;
-		tempRect.x = groupPos_B.x + ((float)Screen.width - tempRect.width) * 0.5f + tempRect.width * 1.15f;
+		tempRect.x = groupPos_B.x + (Screen.width - tempRect.width) * 0.5f + tempRect.width * 1.15f;
 		tempRect.y = (Screen.height * 0.35f);
 
         buttonCounter++;
@@ -638,7 +637,7 @@ public partial class HUDScript_SS : HUDParentScript
 		tempRect.y += tempRect.height * 1.5f;
 		tempRect.width = buttonSize.x * 0.6f;
 		tempRect.height = buttonSize.y * 0.6f;
-		tempRect.x = groupPos_B.x + ((float)Screen.width - tempRect.width) * 0.5f;
+		tempRect.x = groupPos_B.x + (Screen.width - tempRect.width) * 0.5f;
 
         buttonCounter++;
 		if((GUI.Button(tempRect, string.Empty, ButtonStyle_A) || DoPsButton(tempRect, buttonCounter)) && !IsMenuInTransition() || jumpPressedDown)

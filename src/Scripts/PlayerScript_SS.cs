@@ -1358,9 +1358,7 @@ public class PlayerScript_SS : PlayerParentScript
 	}
 	private int GetTotalXPNeededForNextLevel()
 	{
-		int value = 0;
-		value = playerLevel + 1;
-		return value;
+		return playerLevel + 1;
 	}
 	public int GetPlayerXP()
 	{

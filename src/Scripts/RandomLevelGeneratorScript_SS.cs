@@ -689,7 +689,7 @@ public class RandomLevelGeneratorScript_SS : BaseObjectScript
 		if(castleDist < 0){
 			castleDistance = 9999999f;
 		} else{
-			castleDistance = (float)castleDist;
+			castleDistance = castleDist;
 		}
 	}
 
